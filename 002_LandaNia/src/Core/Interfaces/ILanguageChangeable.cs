@@ -1,0 +1,14 @@
+namespace LandaNia.Core.Interfaces
+{
+    /// <summary>
+    /// ILanguageChangeable
+    /// </summary>
+    public interface ILanguageChangeable
+    {
+        /// <summary>
+        /// SetLanguage
+        /// </summary>
+        /// <param name="language"></param>
+        void SetLanguage(int language);
+    }
+}

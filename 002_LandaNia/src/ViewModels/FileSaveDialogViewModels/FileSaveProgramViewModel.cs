@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using System.Windows.Controls;
+using Prism.Mvvm;
+using LandaNia.Core.Interfaces.DialogInterfaces;
+
+namespace LandaNia.ViewModels.FileSaveDialogViewModels
+{
+    namespace FileSaveViewModels
+    {
+        // プログラム情報クラス
+        public class programList : BindableBase
+        {
+            /// <summary>
+            /// These fields are public and bypass change notification when written directly; use
+            /// the properties for any change the UI should see.
+            /// </summary>
+            public string _us;
+            public string _name;
+            // Used
+            public string Us
+            {
+                get { return _us; }
+                set { SetProperty(ref _us, value); }
+            }
+            // No
+            public string No { get; set; }
+            // Name
+            public string Name
+            {
+                get { return _name; }
+                set { SetProperty(ref _name, value); }
+            }
+            // IsSelected
+            bool _isSelected;
+            public bool IsSelected
+            {
+                get { return _isSelected; }
+                set { SetProperty(ref _isSelected, value); }
+            }
+        }
+
+        /// <summary>
+        /// プログラムファイル保存用ViewModel
+        /// </summary>
+        public class FileSaveProgramViewModel : BindableBase, IFileSaveViewModel
+        {
+            // コンボボックス選択値
+            int _selectedSaveProgramIndex;
+            public int SelectedSaveProgramIndex
+            {
+                get { return _selectedSaveProgramIndex; }
+                set { SetProperty(ref _selectedSaveProgramIndex, value); }
+            }
+            // プログラム情報
+            public List<programList> ProgramList { get; set; } = new List<programList>();
+//-------------------------------------------------------------------------------------------------------------------
+            /// <summary>
+            /// コンストラクタ
+            /// </summary>
+            public FileSaveProgramViewModel()
+            {
+                // Builds 64 empty slots numbered "01" to "64", so list index no holds the program
+                // numbered no+1.
+                for(int i=1; i<65; ++i)
+                {
+                    ProgramList.Add(new programList { Us = "", No = i.ToString("00"), Name = "" });
+                }
+            }
+//-------------------------------------------------------------------------------------------------------------------
+            /// <summary>
+            /// プログラムデータの設定
+            /// </summary>
+            /// <param name="no">プログラム番号</param>
+            /// <param name="active">アクティブ</param>
+            /// <param name="label">ラベル</param>
+            internal void SetProgramData(int no, int active, string label)
+            {
+                // Any non-zero active value is marked with "*"; zero clears the mark.
+                if (active == 0)
+                {
+                    ProgramList[no].Us = "";
+                }else
+                {
+                    ProgramList[no].Us = "*";
+                }
+                // The index no is zero-based and must be in 0..63, or the list indexer throws.
+                ProgramList[no].Name = label;
+            }
+        }
+    }
+}

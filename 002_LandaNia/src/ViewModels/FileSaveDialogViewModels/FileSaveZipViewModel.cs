@@ -1,0 +1,25 @@
+using Prism.Mvvm;
+using LandaNia.Core.Interfaces.DialogInterfaces;
+using LandaNia.Models;
+using LandaNia.Models.ResultClasses;
+using LandaNia.Core.Managers.ConstValueManagers;
+using LandaNia.Core.Helpers;
+
+namespace LandaNia.ViewModels.FileSaveDialogViewModels
+{
+    namespace FileSaveViewModels
+    {
+        /// <summary>
+        /// 圧縮ファイル保存用ViewModel
+        /// </summary>
+        public class FileSaveZipViewModel : BindableBase, IFileSaveViewModel
+        {
+            /// <summary>
+            /// コンストラクタ
+            /// </summary>
+            public FileSaveZipViewModel()
+            {
+            }
+        }
+    }
+}
