@@ -14,6 +14,19 @@ namespace ObdaVo.Views
         }
 
         /// <summary>
+        /// Hands the text boxes to the view model once the window shows, after the caller has set
+        /// the initial text, so the caret starts at its end.
+        /// </summary>
+        private void KeyboardView_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (DataContext is SoftwareKeyboardViewModel viewModel)
+            {
+                viewModel.BindDisplayTextBoxCommand.Execute(this.txt);
+                viewModel.BindExtensionTextBoxCommand.Execute(this.txtExt);
+            }
+        }
+
+        /// <summary>
         /// Runs before the text boxes see the text. It never sets Handled, so the focused box still
         /// receives the same text.
         /// </summary>

@@ -10,8 +10,8 @@ namespace ObdaVo.Core.Interfaces
     /// </summary>
     public interface IKeyboardViewModel
     {
-        event EventHandler<EventArgs> DoneButtonLeftMouseUp;
-        event EventHandler<EventArgs> DoneButtonTouchUp;
+        event EventHandler<System.EventArgs> DoneButtonLeftMouseUp;
+        event EventHandler<System.EventArgs> DoneButtonTouchUp;
 
         /// <summary>
         /// Key names map to cells. The names are unique even where two cells show the same key
@@ -21,7 +21,7 @@ namespace ObdaVo.Core.Interfaces
         Cursor DefaultKey { get; }
         bool IsInputFileName { get; set; }
 
-        void RaiseDoneButtonLeftMouseUp(object sender, EventArgs e);
-        void RaiseDoneButtonTouchUp(object sender, EventArgs e);
+        void RaiseDoneButtonLeftMouseUp(object sender, System.EventArgs e);
+        void RaiseDoneButtonTouchUp(object sender, System.EventArgs e);
     }
 }

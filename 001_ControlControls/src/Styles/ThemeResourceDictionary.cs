@@ -1,0 +1,61 @@
+using System;
+using System.Windows;
+using System.Windows.Media;
+
+namespace Control.Styles
+{
+    /// <summary>
+    /// Puts the resources of the current theme into the dictionary the host hands over (the
+    /// application resources): the system brushes that the default control styles read, and one
+    /// colour for each <see cref="EnumManager.OsaColorKey"/> under its key name.
+    /// </summary>
+    public static class ThemeResourceDictionary
+    {
+        private static ResourceDictionary _resources;
+        private static ResourceDictionary _themeResources;
+
+        /// <summary>
+        /// Takes the dictionary that receives the theme resources, and applies the current theme.
+        /// </summary>
+        public static void SetThemeResourceDictionary(ResourceDictionary resources)
+        {
+            _resources = resources;
+            ApplyTheme(ThemeManager.GetTheme());
+        }
+
+        /// <summary>
+        /// Replaces the previous theme's resources with those of <paramref name="theme"/>. Does
+        /// nothing until a dictionary has been handed over.
+        /// </summary>
+        internal static void ApplyTheme(EnumManager.Themes theme)
+        {
+            if (_resources == null)
+            {
+                return;
+            }
+
+            bool isDark = theme == EnumManager.Themes.DARK;
+            var background = new SolidColorBrush(isDark ? Color.FromRgb(0x20, 0x20, 0x20) : Colors.White);
+            var foreground = new SolidColorBrush(isDark ? Colors.White : Colors.Black);
+            var themeResources = new ResourceDictionary
+            {
+                { SystemColors.WindowBrushKey, background },
+                { SystemColors.ControlBrushKey, background },
+                { SystemColors.WindowTextBrushKey, foreground },
+                { SystemColors.ControlTextBrushKey, foreground },
+            };
+            foreach (EnumManager.OsaColorKey key in Enum.GetValues(typeof(EnumManager.OsaColorKey)))
+            {
+                var color = EnumManager.GetOsaColor(EnumManager.GetThemeKey(key, theme));
+                themeResources.Add(key.ToString(), Color.FromRgb(color.R, color.G, color.B));
+            }
+
+            if (_themeResources != null)
+            {
+                _resources.MergedDictionaries.Remove(_themeResources);
+            }
+            _resources.MergedDictionaries.Add(themeResources);
+            _themeResources = themeResources;
+        }
+    }
+}
