@@ -23,10 +23,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 
-using ConstPath = LandaNia.Core.Constants.ConstPath;
-using ConstSoftwareKeyboard = LandaNia.Core.Constants.ConstSoftwareKeyboard;
 using DialogHelper = LandaNia.Core.Helpers.DialogHelper;
-using FileControl = LandaNia.Core.Helpers.FileControl;
 using FirmwareMessage = OSACoreWrapper.OSAMessage;
 using FirmwareUtility = OSACoreWrapper.OsaUtility;
 using SResource = LandaNia.Properties.Resources;

@@ -79,6 +79,14 @@ namespace LandaNia.Models
         private const string DIR_LABEL = "";
         #endregion // Private Fields
 
+        /// <summary>
+        /// Data files are read as code page 932, which .NET provides only once registered.
+        /// </summary>
+        static FileItemModel()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
         public FileItemModel(FileInfo fileInfo, MeasInfo measInfo)
         {
             this.IsDirectory = false;

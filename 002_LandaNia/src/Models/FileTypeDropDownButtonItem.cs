@@ -23,9 +23,7 @@ namespace LandaNia.Models
             }
             set
             {
-                // This setter assigns to itself and recurses without end, so setting Text is never
-                // valid.
-                this.Text = value;
+                // The text follows Type, so setting it has no effect.
             }
         }
 

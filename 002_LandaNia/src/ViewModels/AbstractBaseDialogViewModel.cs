@@ -1,7 +1,7 @@
 using Control;
 using LandaNia.Core.Controls;
-using LandaNia.Core.Converters;
 using LandaNia.Core.Helpers;
+using LandaNia.Core.Interfaces;
 using LandaNia.Core.Interfaces.ControlInterfaces;
 using LandaNia.Core.Interfaces.DialogInterfaces;
 using LandaNia.Models;
@@ -13,7 +13,6 @@ using OxyPlot.Axes;
 using OxyPlot.Series;
 using Prism.Commands;
 using Prism.Mvvm;
-using SoftwareKeyboard;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Control.Controls;
-using LandaNia.Controls;
 using LandaNia.Core.Controls;
 using LandaNia.Core.Helpers;
 using LandaNia.Core.Interfaces.ControlInterfaces;

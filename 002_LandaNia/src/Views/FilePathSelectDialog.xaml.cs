@@ -50,6 +50,7 @@ namespace LandaNia.Views
         public void SetVersion(string version)
         {
             this._version = version;
+            this.version.Text = version;
         }
 
         private FilePathSelectMainWindow()
@@ -240,6 +241,7 @@ namespace LandaNia.Views
         /// </summary>
         public void ActivateDialog()
         {
+            this.Activate();
         }
 
         /// <summary>

@@ -4,7 +4,6 @@ namespace LandaNia.Core.Controls
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
-    using Control.OsaSvg;
 
     /// <summary>
     /// DropDownButton class

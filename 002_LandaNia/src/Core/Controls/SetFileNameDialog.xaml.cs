@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows.Controls;
 using System.Windows;
-using Control.EnumManager;
+using static Control.EnumManager;
 using System.Windows.Interop;
 using static System.IntPtr;
 using System.Linq;

@@ -259,13 +259,13 @@ namespace LandaNia.Oxy.Annotations
                 // for 90, 180 degrees, we can draw a rectangle, with integer corners
                 var r = new OxyRect(this.actualBounds[0], this.actualBounds[2]);
                 // Corners 0 and 2 are diagonally opposite, so they define the rectangle.
-                rc.DrawRectangle(r, this.Background, this.Stroke, this.StrokeThickness);
+                rc.DrawRectangle(r, this.Background, this.Stroke, this.StrokeThickness, this.EdgeRenderingMode);
             }
             else
             {
                 // otherwise, use a polygon
                 rc.DrawPolygon(
-                    this.actualBounds, this.Background, this.Stroke, this.StrokeThickness, null, LineJoin.Miter);
+                    this.actualBounds, this.Background, this.Stroke, this.StrokeThickness, this.EdgeRenderingMode, null, LineJoin.Miter);
             }
 
                 // Draw the text (without any padding)
@@ -283,8 +283,6 @@ namespace LandaNia.Oxy.Annotations
                     this.TextRotation,
                     this.TextHorizontalAlignment,
                     this.TextVerticalAlignment);
-
-                rc.ResetClip();
         }
 
         /// <summary>

@@ -1,9 +1,7 @@
 using Prism.Commands;
 using Prism.Mvvm;
 using LandaNia.Core.Interfaces.DialogInterfaces;
-using LandaNia.Core.Managers.ConstValueManagers;
 using LandaNia.Models;
-using LandaNia.Models.ResultClasses;
 
 namespace LandaNia.ViewModels.FileSaveDialogViewModels
 {

@@ -1,10 +1,8 @@
 using Prism.Commands;
 using Prism.Mvvm;
 using LandaNia.Core.Interfaces.DialogInterfaces;
-using LandaNia.Core.Managers.ConstValueManagers;
 using LandaNia.Core.Helpers;
 using LandaNia.Models;
-using LandaNia.Models.ResultClasses;
 
 namespace LandaNia.ViewModels.FileSaveDialogViewModels
 {

@@ -1,7 +1,6 @@
 using Prism.Commands;
 using Prism.Mvvm;
 using LandaNia.Core.Interfaces.DialogInterfaces;
-using LandaNia.Core.Managers.ConstValueManagers;
 using LandaNia.Models;
 
 namespace LandaNia.ViewModels.FileSaveDialogViewModels

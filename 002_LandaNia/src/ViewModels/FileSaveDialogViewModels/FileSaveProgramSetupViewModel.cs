@@ -1,6 +1,5 @@
 using Prism.Mvvm;
 using LandaNia.Core.Interfaces.DialogInterfaces;
-using LandaNia.Core.Managers.ConstValueManagers;
 using LandaNia.Models;
 
 namespace LandaNia.ViewModels.FileSaveDialogViewModels

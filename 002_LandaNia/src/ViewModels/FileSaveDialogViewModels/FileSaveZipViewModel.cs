@@ -1,8 +1,6 @@
 using Prism.Mvvm;
 using LandaNia.Core.Interfaces.DialogInterfaces;
 using LandaNia.Models;
-using LandaNia.Models.ResultClasses;
-using LandaNia.Core.Managers.ConstValueManagers;
 using LandaNia.Core.Helpers;
 
 namespace LandaNia.ViewModels.FileSaveDialogViewModels

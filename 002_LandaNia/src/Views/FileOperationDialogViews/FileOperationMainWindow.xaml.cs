@@ -60,6 +60,7 @@ namespace LandaNia.Views.FileOperationDialogViews
         public void SetVersion(string version)
         {
             this._version = version;
+            this.version.Text = version;
         }
 
         private void BtnClose_Click(object sender, RoutedEventArgs e)
@@ -156,6 +157,7 @@ namespace LandaNia.Views.FileOperationDialogViews
         /// </summary>
         public void ActivateDialog()
         {
+            this.Activate();
         }
 
         /// <summary>

@@ -1,0 +1,238 @@
+using LandaNia.Core.Controls;
+using LandaNia.Core.Helpers;
+using LandaNia.Core.Interfaces.ControlInterfaces;
+using LandaNia.Core.Interfaces.DialogInterfaces;
+using LandaNia.ViewModels.FileSaveDialogViewModels;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Interop;
+using System.Windows.Media.Animation;
+
+namespace LandaNia.Views.FileSaveDialogViews
+{
+    /// <summary>
+    /// FileSaveMainWindow.
+    /// </summary>
+    public partial class FileSaveMainWindow : Window, IFileDialogCommonMainView
+    {
+        private string _version;
+        private IntPtr _handle;
+        private bool _isInvalid;
+        private Rect? windowDefaultSize = null;
+
+        public IFileDialogCommonViewModel FileDialogViewModel { get; }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="FileSaveMainWindow"/> class.
+        /// </summary>
+        /// <param name="filerModel">Targeting data.</param>
+        public FileSaveMainWindow(LandaNia.Models.FilerModel filerModel)
+        {
+            // Built like the operation window; the view model gets this window as well as the
+            // model.
+            this.InitializeComponent();
+            this.Visibility = Visibility.Collapsed;
+            this.FileDialogViewModel = new FileSaveDialogViewModel(filerModel, this);
+            this.dialog.DataContext = this.FileDialogViewModel;
+            // The view opens the on-screen keyboard over this window.
+            this.dialog.SetMainWindow(this);
+            this.title.Text = this.FileDialogViewModel.DialogTitle;
+            this.Title = this.FileDialogViewModel.DialogTitle;
+
+            // The current window is recorded at construction and again on every show.
+            DialogHelper.SetCurrentWindow(this.FileDialogViewModel.DialogTitle);
+
+            // Creates the HWND before the first show so the key hook is in place from the start.
+            new WindowInteropHelper(this).EnsureHandle();
+            var source = HwndSource.FromHwnd(new WindowInteropHelper(this).Handle);
+            source.AddHook(this.WndProc);
+
+            this.FileDialogViewModel.NotifyMessage += (s, e) =>
+            {
+                this._toolTip.DisplayTooltip = e.Message;
+                this._toolTip.OnDisplayTooltip();
+            };
+        }
+
+        /// <summary>
+        /// SetVersion.
+        /// </summary>
+        /// <param name="version">version.</param>
+        public void SetVersion(string version)
+        {
+            this._version = version;
+            this.version.Text = version;
+        }
+
+        /// <summary>
+        /// Tells the host window that the user pressed Save (message 0x8006, wParam 1).
+        /// </summary>
+        public void SendSaveTraceMessage()
+        {
+            WinApiHelper.SendMessage(this._handle, 0x8006, 1, 0);
+        }
+
+        private void BtnClose_Click(object sender, RoutedEventArgs e)
+        {
+            this.CloseFileDialog();
+        }
+
+        #region CommonTooltip
+
+        private CommonTooltip _toolTip;
+
+        private void CommonTooltip_Loaded(object sender, RoutedEventArgs e)
+        {
+            this._toolTip = sender as CommonTooltip;
+        }
+
+        #endregion CommonTooltip
+
+        /// <summary>
+        /// ShowFileDialog.
+        /// </summary>
+        public void ShowFileDialog()
+        {
+            // After TerminateFiler, every show and close call returns without doing anything.
+            if (this._isInvalid)
+            {
+                return;
+            }
+
+            // Runs only when the window is not already visible, so a repeated call neither
+            // re-shows the window nor resets the view model.
+            if (this.Visibility != Visibility.Visible)
+            {
+                this.IsHitTestVisible = true;
+                this.TrySetDefaultWindowSize(this.windowDefaultSize);
+                this.TryShowWindow();
+
+                this.FileDialogViewModel.ShowDialog();
+                DialogHelper.SetCurrentWindow(this.FileDialogViewModel.DialogTitle);
+
+                // The default size is taken from the first show and reused on later shows.
+                if (!this.windowDefaultSize.HasValue)
+                {
+                    this.windowDefaultSize = this.CreateDefaultWindowSize();
+                }
+            }
+        }
+
+        /// <summary>
+        /// CloseFileDialog.
+        /// </summary>
+        public void CloseFileDialog()
+        {
+            if (this._isInvalid)
+            {
+                return;
+            }
+
+            // Closing an already hidden window sends nothing to the host. Multi-select mode is
+            // ended on every real close.
+            if (this.Visibility == Visibility.Visible)
+            {
+                this.FileDialogViewModel.HideDialog();
+                this.TryHideWindow();
+
+                int msMessage = 0;
+                // Notifies the host window given to SetWindowHandle. Until that call the handle is
+                // IntPtr.Zero.
+                WinApiHelper.SendMessage(this._handle, 0x8006, 5, msMessage);
+            }
+        }
+
+        /// <summary>
+        /// SetMeasArea.
+        /// </summary>
+        /// <param name="measInfo">Measure infomation.</param>
+        public void SetMeasArea(LandaNia.Models.MeasInfo measInfo)
+        {
+            (this.FileDialogViewModel as FileSaveDialogViewModel).MeasArea = measInfo;
+        }
+
+        /// <summary>
+        /// SetModelParam.
+        /// </summary>
+        /// <param name="model">ModelParameter.</param>
+        public void SetModelParam(int model)
+        {
+            (this.FileDialogViewModel as FileSaveDialogViewModel).ModelParam = model;
+        }
+
+        /// <summary>
+        /// ActivateDialog.
+        /// </summary>
+        public void ActivateDialog()
+        {
+            this.Activate();
+        }
+
+        /// <summary>
+        /// TerminateFiler.
+        /// </summary>
+        public void TerminateFiler()
+        {
+            if (this._isInvalid)
+            {
+                return;
+            }
+
+            this.Close();
+            this._isInvalid = true;
+        }
+
+        /// <summary>
+        /// SetWindowHandle.
+        /// </summary>
+        /// <param name="handle">Window handle.</param>
+        public void SetWindowHandle(int handle)
+        {
+            if (this._isInvalid)
+            {
+                return;
+            }
+
+            this._handle = new IntPtr(handle);
+        }
+
+        /// <summary>
+        /// IsCurrentVisible.
+        /// </summary>
+        /// <returns>True or False.</returns>
+        public bool IsCurrentVisible()
+        {
+            if (this._isInvalid)
+            {
+                return false;
+            }
+            return this.IsVisible;
+        }
+
+        private void mainWin_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            // A system close becomes a hide. The instance stays reusable until TerminateFiler.
+            e.Cancel = true;
+            this.CloseFileDialog();
+        }
+
+        /// <summary>
+        /// Key messages bring this window to the front. handled stays false, so WPF still gets the
+        /// key.
+        /// </summary>
+        private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+        {
+            const int WM_KEYDOWN = 0x0100;
+            const int WM_CHAR = 0x0102;
+
+            if (msg == WM_KEYDOWN
+                || msg == WM_CHAR)
+            {
+                this.Activate();
+            }
+
+            return IntPtr.Zero;
+        }
+    }
+}
