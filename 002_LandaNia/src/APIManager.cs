@@ -692,6 +692,8 @@ namespace LandaNia
             {
                 dialog.Value.SetWindowHandle(handle);
             }
+            // The path select window is not in _dialogDic, but tells the host of its close too.
+            _pathSelectedWindow?.SetWindowHandle(handle);
         }
 
         /// <summary>
@@ -731,7 +733,7 @@ namespace LandaNia
                 }
                 var handle = DialogHelper.CurrentWindowHandle;
                 WinApiHelper.SendMessage(handle, msg, virtualKeyCode, 0);
-                if(msg == Core.Constants.ConstApi.WM_KEYDOWN && _keyCode == EnumManager.KeyCode.PK_ENTER)
+                if(msg == Core.Constants.ConstApi.WM_KEYDOWN && (EnumManager.KeyCode)keyCode == EnumManager.KeyCode.PK_ENTER)
                 {
                     WinApiHelper.SendMessage(handle, Core.Constants.ConstApi.WM_KEYUP, virtualKeyCode, 0);
                 }

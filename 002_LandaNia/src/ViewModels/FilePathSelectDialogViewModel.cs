@@ -194,18 +194,17 @@ namespace LandaNia.ViewModels
                         {
                             if (overwriteDialog.Result)
                             {
-                                // The completion message is always reported as NO_ERROR; the bool
-                                // returned by the copy or move, including failures of individual
-                                // items, is not used here.
-                                await executeMethod?.Invoke();
-                                NotifyCompleteFileOperation(FileOperationHelper.FileOperationResult.NO_ERROR, completedText);
+                                // A copy or move that failed for any item is reported as a
+                                // failure.
+                                bool succeeded = await executeMethod();
+                                NotifyCompleteFileOperation(succeeded ? FileOperationHelper.FileOperationResult.NO_ERROR : FileOperationHelper.FileOperationResult.FAILURE, completedText);
                             }
                         });
                     }
                     else
                     {
-                        await executeMethod?.Invoke();
-                        NotifyCompleteFileOperation(FileOperationHelper.FileOperationResult.NO_ERROR, completedText);
+                        bool succeeded = await executeMethod();
+                        NotifyCompleteFileOperation(succeeded ? FileOperationHelper.FileOperationResult.NO_ERROR : FileOperationHelper.FileOperationResult.FAILURE, completedText);
                     }
                 }
             });

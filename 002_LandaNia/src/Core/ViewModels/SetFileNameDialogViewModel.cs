@@ -119,13 +119,11 @@ namespace LandaNia.Core.ViewModels
                 {
                     if (IsDirectory)
                     {
-                        // The limits in these messages are one higher than MaxLength, which is 56
-                        // or 52.
-                        AddError("InputString", "Folder names cannot be longer than 57 characters.");
+                        AddError("InputString", "Folder names cannot be longer than 56 characters.");
                     }
                     else
                     {
-                        AddError("InputString", "The file name cannot be longer than 53 characters.");
+                        AddError("InputString", "The file name cannot be longer than 52 characters.");
                     }
                 }
                 else if (!FileOperationHelper.CheckInvalidFileName(this._inputString))

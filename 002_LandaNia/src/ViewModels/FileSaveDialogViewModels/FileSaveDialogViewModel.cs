@@ -622,10 +622,9 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
         /// <summary>The SaveTrace.</summary>
         private void SaveTrace()
         {
-            string extension = CurrentExtension;
-            // The name is checked together with the extension, because that is the name written to
-            // disk.
-            string checkFileName = _fileName + extension;
+            // The name is checked as the host is handed it, with the current type's extension,
+            // because that is the name written to disk.
+            string checkFileName = GetFileName();
             if (!FileOperationHelper.CheckInvalidFileName(checkFileName))
             {
                 MessageDialog message = new MessageDialog

@@ -105,6 +105,19 @@ namespace LandaNia.Views.FileSaveDialogViews
             e.Handled = true;
         }
 
+        /// <summary>
+        /// While the name has the focus, the keys go to it and not to the file list.
+        /// </summary>
+        private void TxtFileName_GotFocus(object sender, RoutedEventArgs e)
+        {
+            (this.DataContext as FileSaveDialogViewModel)?.GotFocusFileNameTextCommand.Execute(null);
+        }
+
+        private void TxtFileName_LostFocus(object sender, RoutedEventArgs e)
+        {
+            (this.DataContext as FileSaveDialogViewModel)?.LostFocusFileNameTextCommand.Execute(null);
+        }
+
         private void TxtFileName_TouchUp(object sender, TouchEventArgs e)
         {
             this.ShowSoftwareKeyboard();
