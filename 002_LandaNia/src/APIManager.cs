@@ -496,6 +496,7 @@ namespace LandaNia
             // the current home each time dialogs are created.
             _pathSelectedWindow = Views.FilePathSelectMainWindow.GetInstance();
             _pathSelectedWindow.FileDialogViewModel.SetFolder(FirmwareInternalHome);
+            _pathSelectedWindow.SetMeasArea(_measInfo);
             _save = new FileSaveMainWindow(FilerModel);
             // Register each dialog only once, because Dictionary.Add throws on a duplicate key. A
             // second CreateFileDialog call on the same manager throws here before _save is
@@ -3058,6 +3059,8 @@ namespace LandaNia
             _dialogDic.Add(fileDialogType, mainView);
             // Each dialog shows the version string taken from the resources.
             mainView.SetVersion(commitVersion);
+            // The previews use the default measured area until the host sets its own.
+            mainView.SetMeasArea(_measInfo);
         }
 
         /// <summary>

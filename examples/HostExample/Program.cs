@@ -1,0 +1,14 @@
+using System;
+using System.Windows;
+
+namespace HostExample
+{
+    public static class Program
+    {
+        [STAThread]
+        public static void Main()
+        {
+            new Application().Run(new MainWindow());
+        }
+    }
+}
