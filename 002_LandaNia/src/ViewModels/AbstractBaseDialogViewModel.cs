@@ -1786,6 +1786,9 @@ namespace LandaNia.ViewModels
             _plotModel.Axes.Add(yAxisDivH);
 
             var yTexts = new CustomTextAnnotation[6];
+            // The six label places always get six values over the axis range, as after a pan or
+            // zoom; an 8- or 12-division scale gives another count of its own.
+            var labelValues = traceData.GetVerDisplayValues(yAxisValues.FirstOrDefault(), yAxisValues.LastOrDefault());
 
             digit = traceData.GetVerticalDigits();
             // Values are truncated, not rounded, to digit decimals. With digit 2, radix is 100 and
@@ -1806,22 +1809,22 @@ namespace LandaNia.ViewModels
                 {
                     if (traceData.YScaleType == (int)EnumCcMiddlewareFileSaveLoadParameter.YScaleType.dbDatalog)
                     {
-                        text = Math.Round(yAxisValues[i]).ToString("f1");
+                        text = Math.Round(labelValues[i]).ToString("f1");
                     }
                     else
                     {
-                        text = Math.Round(yAxisValues[i], 1).ToString("f1");
+                        text = Math.Round(labelValues[i], 1).ToString("f1");
                     }
                 }
                 else
                 {
                     if (traceData.YScaleType == (int)EnumCcMiddlewareFileSaveLoadParameter.YScaleType.db)
                     {
-                        text = yAxisValues[i].ToString("f" + string.Format("{0}", digit));
+                        text = labelValues[i].ToString("f" + string.Format("{0}", digit));
                     }
                     else
                     {
-                        text = (Math.Truncate(yAxisValues[i] * radix) / radix).ToString("f" + string.Format("{0}", digit));
+                        text = (Math.Truncate(labelValues[i] * radix) / radix).ToString("f" + string.Format("{0}", digit));
                     }
                 }
 
