@@ -208,7 +208,7 @@ namespace LandaNia
         /// </summary>
         public const int FRONT_KEY_BASE = 0x100;
 
-        private const string FOLDER_ICON = "pack://application:,,,/LandaNia;component/Resources/Icons/Svgs/Folder.Xaml";
+        private const string FOLDER_ICON = "pack://application:,,,/LandaNia;component/src/Resources/Icons/Svgs/Folder.Xaml";
 
         private static Dictionary<ModelType, IEnumerable<string>> Save(params string[] extensions)
         {

@@ -8,7 +8,7 @@ namespace HostExample
         [STAThread]
         public static void Main()
         {
-            new Application().Run(new MainWindow());
+            new Application { ShutdownMode = ShutdownMode.OnMainWindowClose }.Run(new MainWindow());
         }
     }
 }

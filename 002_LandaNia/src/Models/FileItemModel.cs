@@ -455,7 +455,7 @@ namespace LandaNia.Models
 
         public static string CreateFolderSvgIcon()
         {
-            var svgIconResource = $"pack://application:,,,/LandaNia;component/Resources/Icons/Svgs/Folder.Xaml";
+            var svgIconResource = $"pack://application:,,,/LandaNia;component/src/Resources/Icons/Svgs/Folder.Xaml";
             return svgIconResource;
         }
 
