@@ -727,8 +727,9 @@ namespace LandaNia
             {
                 var virtualKeyCode = EnumManager.GetVirtualKeyCodeFromKeyCode((EnumManager.KeyCode)keyCode);
                 var msg = WinApiHelper.GetMsg((EnumManager.KeyCode)keyCode);
-                // Delete is always sent as key-down, whatever message GetMsg chose for it.
-                if(virtualKeyCode == Core.Constants.ConstApi.VK_DELETE)
+                // Delete is always sent as key-down, whatever message GetMsg chose for it. The
+                // decimal point's character has Delete's code, so the key itself is compared.
+                if((EnumManager.KeyCode)keyCode == EnumManager.KeyCode.PK_DELETE)
                 {
                     msg = Core.Constants.ConstApi.WM_KEYDOWN;
                 }

@@ -392,7 +392,8 @@ namespace LandaNia
         }
 
         /// <summary>
-        /// The Windows virtual-key code a key code is sent as; 0 for an undefined key code.
+        /// The code a key code is sent with: the character of a key that types one (see
+        /// WinApiHelper.GetMsg), else its Windows virtual-key code; 0 for an undefined key code.
         /// </summary>
         public static int GetVirtualKeyCodeFromKeyCode(KeyCode keyCode)
         {
@@ -409,8 +410,8 @@ namespace LandaNia
                 case KeyCode.PK_UP: return 0x26;
                 case KeyCode.PK_RIGHT: return 0x27;
                 case KeyCode.PK_DOWN: return 0x28;
-                case KeyCode.PK_DECIMAL: return 0x6E;
-                case KeyCode.PK_MINUS: return 0x6D;
+                case KeyCode.PK_DECIMAL: return '.';
+                case KeyCode.PK_MINUS: return '-';
                 default: return 0;
             }
         }

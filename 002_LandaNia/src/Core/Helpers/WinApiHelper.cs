@@ -13,11 +13,12 @@ namespace LandaNia.Core.Helpers
         public static extern bool SetProcessWorkingSetSize(IntPtr process, int minimumWorkingSetSize, int maximumWorkingSetSize);
 
         /// <summary>
-        /// The message a key is sent as: every instrument key arrives as a key press.
+        /// The message a key is sent as: the keys that type a character (the digits, the decimal
+        /// point and minus) as that character, every other key as a key press.
         /// </summary>
         public static int GetMsg(EnumManager.KeyCode keyCode)
         {
-            return ConstApi.WM_KEYDOWN;
+            return keyCode >= EnumManager.KeyCode.PK_0 && keyCode <= EnumManager.KeyCode.PK_MINUS ? ConstApi.WM_CHAR : ConstApi.WM_KEYDOWN;
         }
     }
 }
