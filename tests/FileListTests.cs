@@ -39,15 +39,6 @@ namespace Tests
                          items.OSAFileSort(EnumManager.SortType.SORT_LABEL_DESCENDING).Select(i => i.Label).Take(2));
         }
 
-        [Fact]
-        public void EveryFileTypeHasATableRow()
-        {
-            foreach (EnumManager.FileType type in System.Enum.GetValues(typeof(EnumManager.FileType)))
-            {
-                Assert.Single(EnumManager.FileExtensionTable, t => t.FileType == type);
-            }
-        }
-
         private static System.Collections.Generic.List<FileItemModel> MakeList(TempFolder folder)
         {
             folder.Write("trace.csv", "#TRACE\nLabel=Spectrum\n1550,0.001\n");

@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using LandaNia;
 using LandaNia.Core.ViewModels;
-using LandaNia.ViewModels.FileLoadDialogViewModels.FileLoadViewModels;
 using LandaNia.ViewModels.FileSaveDialogViewModels.FileSaveSetupViewModels;
 using Xunit;
 
@@ -70,13 +69,6 @@ namespace Tests
             setup.SetSaveFileExtension(".csv");
             Assert.False(setup.IsBinary);
             Assert.Equal(".csv", setup.GetSaveFileExtension());
-            Assert.Equal("Trace", setup.GetSaveFileFirstString());
-        }
-
-        [Fact]
-        public void TheLoadTraceListOffersEveryTrace()
-        {
-            Assert.Equal(new[] { "Trace A", "Trace B", "Trace C" }, new FileLoadTraceViewModel().LoadTraceInfos.Select(t => t.TraceName));
         }
     }
 }

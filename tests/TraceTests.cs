@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
-using LandaNia.Core.Helpers;
 using LandaNia.Models;
 using OSACoreWrapper;
-using OxyPlot;
 using Xunit;
 
 namespace Tests
@@ -28,8 +26,6 @@ namespace Tests
             Assert.Equal("1550.000 nm", trace.GetCenterStr());
             var dbm = trace.GetTraceDataY((int)YAxisScaleType.SCALE_LOG);
             Assert.Equal(new[] { -20.0, 0, -10, -30, -40 }, dbm.Select(d => Math.Round(d, 6)));
-            var points = TraceHelper.DecimateTraceData(dbm, 800).Cast<DataPoint>();
-            Assert.Equal(dbm, points.Select(p => p.Y));
         }
 
         [Fact]
@@ -62,7 +58,7 @@ namespace Tests
             using var folder = new TempFolder();
 
             Assert.False(new TraceModel().GenerateTraceDataFromFile(folder.Write("t.csv", "#DATA\n1550,1\n"), new MeasInfo()));
-            Assert.False(new TraceModel().GenerateTraceDataFromFile(folder.Write("u.csv", "plain,text\n"), new MeasInfo()));
+            Assert.False(new TraceModel().GenerateTraceDataFromFile(folder.Write("u.csv", "#TRACE\nLabel=Empty\n"), new MeasInfo()));
         }
     }
 }

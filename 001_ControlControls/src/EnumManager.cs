@@ -46,7 +46,7 @@ namespace Control
         /// <summary>
         /// One colour for each colour key in each theme, keyed by <see cref="GetThemeKey"/>.
         /// </summary>
-        private static readonly Dictionary<string, Color> OsaColors = new Dictionary<string, Color>()
+        private static readonly Dictionary<string, Color> _osaColors = new Dictionary<string, Color>()
         {
             { GetThemeKey(OsaColorKey.TraceTextColor, Themes.Light), Color.FromArgb(0x20, 0x20, 0x20) },
             { GetThemeKey(OsaColorKey.TraceTextColor, Themes.DARK), Color.FromArgb(0xE0, 0xE0, 0xE0) },
@@ -78,7 +78,7 @@ namespace Control
         /// </summary>
         public static Color GetOsaColor(string themeKey)
         {
-            return OsaColors[themeKey];
+            return _osaColors[themeKey];
         }
     }
 }

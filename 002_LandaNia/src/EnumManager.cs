@@ -235,7 +235,7 @@ namespace LandaNia
             new FileExtensionTable(FileType.FILE_ZIP, new[] { ".ZIP" }, Save(".zip"), "Zip", "Zip", "", ""),
         };
 
-        private static readonly Dictionary<SortType, string> SortTypeStrings = new Dictionary<SortType, string>
+        private static readonly Dictionary<SortType, string> _sortTypeStrings = new Dictionary<SortType, string>
         {
             { SortType.SORT_NAME_ASCENDING, "Name (A-Z)" },
             { SortType.SORT_NAME_DESCENDING, "Name (Z-A)" },
@@ -247,14 +247,14 @@ namespace LandaNia
             { SortType.SORT_TYPE_DESCENDING, "Type (Z-A)" },
         };
 
-        private static readonly Dictionary<ViewType, string> ViewTypeStrings = new Dictionary<ViewType, string>
+        private static readonly Dictionary<ViewType, string> _viewTypeStrings = new Dictionary<ViewType, string>
         {
             { ViewType.VIEW_LIST, "List" },
             { ViewType.VIEW_THUMBNAIL, "Thumbnail" },
             { ViewType.VIEW_PREVIEW, "Preview" },
         };
 
-        private static readonly Dictionary<AutoName, string> AutoNameStrings = new Dictionary<AutoName, string>
+        private static readonly Dictionary<AutoName, string> _autoNameStrings = new Dictionary<AutoName, string>
         {
             { AutoName.AUTO_FILENAME_NUMBER, "File Number" },
             { AutoName.AUTO_FILENAME_DATE, "Date" },
@@ -264,8 +264,8 @@ namespace LandaNia
         /// <summary>
         /// Colour traces A, B, C (dark theme), then black-and-white ones (light theme), as RGB.
         /// </summary>
-        private static readonly byte[][] TraceColors = { new byte[] { 0xFF, 0xFF, 0x00 }, new byte[] { 0xFF, 0x00, 0xFF }, new byte[] { 0x00, 0xFF, 0xFF } };
-        private static readonly byte[][] BWTraceColors = { new byte[] { 0x00, 0x00, 0x00 }, new byte[] { 0x50, 0x50, 0x50 }, new byte[] { 0xA0, 0xA0, 0xA0 } };
+        private static readonly byte[][] _traceColors = { new byte[] { 0xFF, 0xFF, 0x00 }, new byte[] { 0xFF, 0x00, 0xFF }, new byte[] { 0x00, 0xFF, 0xFF } };
+        private static readonly byte[][] _bwTraceColors = { new byte[] { 0x00, 0x00, 0x00 }, new byte[] { 0x50, 0x50, 0x50 }, new byte[] { 0xA0, 0xA0, 0xA0 } };
 
         /// <summary>
         /// Application mode starts in the user's documents; firmware mode in the instrument's
@@ -301,7 +301,7 @@ namespace LandaNia
 
         public static string GetSortTypeString(SortType sortType)
         {
-            return SortTypeStrings[sortType];
+            return _sortTypeStrings[sortType];
         }
 
         /// <summary>
@@ -309,12 +309,12 @@ namespace LandaNia
         /// </summary>
         public static SortType GetSortType(string text)
         {
-            return SortTypeStrings.FirstOrDefault(s => s.Value == text).Key;
+            return _sortTypeStrings.FirstOrDefault(s => s.Value == text).Key;
         }
 
         public static string GetViewTypeString(ViewType viewType)
         {
-            return ViewTypeStrings[viewType];
+            return _viewTypeStrings[viewType];
         }
 
         /// <summary>
@@ -322,12 +322,12 @@ namespace LandaNia
         /// </summary>
         public static ViewType GetViewType(string text)
         {
-            return ViewTypeStrings.FirstOrDefault(s => s.Value == text).Key;
+            return _viewTypeStrings.FirstOrDefault(s => s.Value == text).Key;
         }
 
         public static string GetAutoNameString(AutoName autoName)
         {
-            return AutoNameStrings[autoName];
+            return _autoNameStrings[autoName];
         }
 
         /// <summary>
@@ -335,7 +335,7 @@ namespace LandaNia
         /// </summary>
         public static AutoName GetAutoName(string text)
         {
-            return AutoNameStrings.Any(s => s.Value == text) ? AutoNameStrings.First(s => s.Value == text).Key : AutoName.AUTONAME_USER;
+            return _autoNameStrings.Any(s => s.Value == text) ? _autoNameStrings.First(s => s.Value == text).Key : AutoName.AUTONAME_USER;
         }
 
         public static string GetSortTypeSvgIconResource(SortType sortType)
@@ -372,13 +372,13 @@ namespace LandaNia
 
         public static SolidColorBrush GetTraceColorRGB(TraceName traceName)
         {
-            var rgb = TraceColors[(int)traceName];
+            var rgb = _traceColors[(int)traceName];
             return new SolidColorBrush(Color.FromRgb(rgb[0], rgb[1], rgb[2]));
         }
 
         public static SolidColorBrush GetBWTraceColorRGB(TraceName traceName)
         {
-            var rgb = BWTraceColors[(int)traceName];
+            var rgb = _bwTraceColors[(int)traceName];
             return new SolidColorBrush(Color.FromRgb(rgb[0], rgb[1], rgb[2]));
         }
 

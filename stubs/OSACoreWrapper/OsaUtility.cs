@@ -9,7 +9,7 @@ namespace OSACoreWrapper
     public static class OsaUtility
     {
         /// <summary>Speed of light in vacuum, in nm·THz.</summary>
-        private const double LightSpeed = 299792.458;
+        private const double LIGHT_SPEED = 299792.458;
 
         /// <summary>
         /// The firmware's file layer needs no start-up here.
@@ -73,7 +73,7 @@ namespace OSACoreWrapper
         /// <summary>A vacuum wavelength in nm to its frequency in THz.</summary>
         public static double NmToTHz(double nm, XUnit unit, AirType airType)
         {
-            return LightSpeed / nm;
+            return LIGHT_SPEED / nm;
         }
 
         /// <summary>A vacuum wavelength in nm to its wavenumber in cm⁻¹.</summary>

@@ -1,4 +1,3 @@
-using System;
 using System.Windows;
 using System.Windows.Media;
 
@@ -6,8 +5,7 @@ namespace Control.Styles
 {
     /// <summary>
     /// Puts the resources of the current theme into the dictionary the host hands over (the
-    /// application resources): the system brushes that the default control styles read, and one
-    /// colour for each <see cref="EnumManager.OsaColorKey"/> under its key name.
+    /// application resources): the system brushes that the default control styles read.
     /// </summary>
     public static class ThemeResourceDictionary
     {
@@ -44,11 +42,6 @@ namespace Control.Styles
                 { SystemColors.WindowTextBrushKey, foreground },
                 { SystemColors.ControlTextBrushKey, foreground },
             };
-            foreach (EnumManager.OsaColorKey key in Enum.GetValues(typeof(EnumManager.OsaColorKey)))
-            {
-                var color = EnumManager.GetOsaColor(EnumManager.GetThemeKey(key, theme));
-                themeResources.Add(key.ToString(), Color.FromRgb(color.R, color.G, color.B));
-            }
 
             if (_themeResources != null)
             {

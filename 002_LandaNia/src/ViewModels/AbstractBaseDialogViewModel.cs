@@ -1,5 +1,6 @@
 using Control;
 using LandaNia.Core.Controls;
+using LandaNia.Core.Converters;
 using LandaNia.Core.Helpers;
 using LandaNia.Core.Interfaces;
 using LandaNia.Core.Interfaces.ControlInterfaces;
