@@ -1,11 +1,14 @@
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 
 namespace Control.Styles
 {
     /// <summary>
     /// Puts the resources of the current theme into the dictionary the host hands over (the
-    /// application resources): the system brushes that the default control styles read.
+    /// application resources): the system brushes that the default control styles read, and the
+    /// text colour of the buttons.
     /// </summary>
     public static class ThemeResourceDictionary
     {
@@ -41,6 +44,9 @@ namespace Control.Styles
                 { SystemColors.ControlBrushKey, background },
                 { SystemColors.WindowTextBrushKey, foreground },
                 { SystemColors.ControlTextBrushKey, foreground },
+                // The default button face stays light grey in both themes, so buttons keep dark text.
+                { typeof(Button), new Style(typeof(Button)) { Setters = { new Setter(Button.ForegroundProperty, Brushes.Black) } } },
+                { typeof(RepeatButton), new Style(typeof(RepeatButton)) { Setters = { new Setter(RepeatButton.ForegroundProperty, Brushes.Black) } } },
             };
 
             if (_themeResources != null)
