@@ -553,6 +553,8 @@ namespace LandaNia.ViewModels
         /// </summary>
         public virtual int FileListSelectedIndex
         {
+            // Readable too, so that the list can bind its index to it one way to the source.
+            get { return _fileListSelectedIndex; }
             set { SetProperty(ref _fileListSelectedIndex, value); }
         }
 
