@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
+using LandaNia.Core.Helpers;
 using LandaNia.Models;
 using OSACoreWrapper;
+using OxyPlot;
 using Xunit;
 
 namespace Tests
@@ -50,6 +52,23 @@ namespace Tests
             Assert.Equal(299792.458 / 1600, trace.TraceDataX.First(), 9);
             Assert.Equal(299792.458 / 1500, trace.TraceDataX.Last(), 9);
             Assert.Equal(0.0001, trace.GetTraceDataY((int)YAxisScaleType.SUBSCALE_LIN).First());
+        }
+
+        /// <summary>
+        /// A zero-span preview draws the thinned trace on a 0 to 100 axis: the whole trace spans
+        /// it, and the peak survives the thinning.
+        /// </summary>
+        [Fact]
+        public void ThinnedTracesSpanTheZeroToHundredAxisAndKeepPeaks()
+        {
+            var levels = Enumerable.Range(0, 1000).Select(i => i == 501 ? 5.0 : -60.0).ToArray();
+
+            var points = TraceHelper.DecimateTraceData(levels, 800).Cast<DataPoint>().ToList();
+
+            Assert.True(points.Count <= 800);
+            Assert.Equal(0, points.First().X);
+            Assert.InRange(points.Last().X, 99, 100);
+            Assert.Contains(points, p => p.Y == 5.0 && Math.Abs(p.X - 501 * 100.0 / 999) < 1e-9);
         }
 
         [Fact]

@@ -783,11 +783,14 @@ namespace LandaNia
                     }
                 }
                 // The file list is refreshed even when the status is NoError, so the result of the
-                // operation shows at once without waiting for the drive monitor.
+                // operation shows at once.
                 try
                 {
                     // ドライブ情報監視タスクの更新が行われる前に即時でファイルリストの更新を行う
                     _dialogDic[fileDialogType.Value].FileDialogViewModel.UpdateFileList(false);
+                    // As on a FileListChanged, the save dialog proposes the next free name, so the
+                    // next save does not offer the name the host has just written.
+                    (_dialogDic[fileDialogType.Value].FileDialogViewModel as FileSaveDialogViewModel)?.SetAutoFileName();
                 }
                 catch
                 {
@@ -823,6 +826,7 @@ namespace LandaNia
                 {
                     // ドライブ情報監視タスクの更新が行われる前に即時でファイルリストの更新を行う
                     _dialogDic[fileDialogType.Value].FileDialogViewModel.UpdateFileList(false);
+                    (_dialogDic[fileDialogType.Value].FileDialogViewModel as FileSaveDialogViewModel)?.SetAutoFileName();
                 }
                 catch
                 {

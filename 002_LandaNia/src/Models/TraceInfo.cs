@@ -150,22 +150,11 @@ namespace LandaNia.Models
                 TitlePadding = 0,
                 Background = OxyColors.Black,
             };
+            // The vertical axis is pinned to the display range; both absolute limits are set, so
+            // panning and zooming cannot go past it.
             LinearAxis yAxis = new LinearAxis()
             {
                 Position = AxisPosition.Right,
-                MajorGridlineStyle = LineStyle.None,
-                MinorGridlineStyle = LineStyle.None,
-                TickStyle = TickStyle.Crossing,
-                MinorGridlineThickness = 0,
-                AxislineStyle = LineStyle.None,
-                LabelFormatter = (double d) => string.Empty,
-            };
-
-            // Although it is placed at the top, this axis is pinned to the vertical display range;
-            // both absolute limits are set, so panning and zooming cannot go past it.
-            LinearAxis xAxis = new LinearAxis()
-            {
-                Position = AxisPosition.Top,
                 AbsoluteMinimum = min,
                 AbsoluteMaximum = max,
                 MajorGridlineStyle = LineStyle.None,
@@ -174,6 +163,17 @@ namespace LandaNia.Models
                 MinorGridlineThickness = 0,
                 Maximum = max,
                 Minimum = min,
+                AxislineStyle = LineStyle.None,
+                LabelFormatter = (double d) => string.Empty,
+            };
+
+            LinearAxis xAxis = new LinearAxis()
+            {
+                Position = AxisPosition.Top,
+                MajorGridlineStyle = LineStyle.None,
+                MinorGridlineStyle = LineStyle.None,
+                TickStyle = TickStyle.Crossing,
+                MinorGridlineThickness = 0,
                 AxislineStyle = LineStyle.None,
                 LabelFormatter = (double d) => string.Empty,
             };

@@ -8,7 +8,8 @@ namespace LandaNia.Core.Helpers
     {
         /// <summary>
         /// Thins a trace to at most <paramref name="count"/> points for drawing: each point is the
-        /// highest of its run of samples, so peaks survive. X is the sample index.
+        /// highest of its run of samples, so peaks survive. X is the sample's place in the trace,
+        /// from 0 to 100: the span of the preview's axis when the trace's own X can't be used.
         /// </summary>
         public static List<object> DecimateTraceData(double[] data, int count)
         {
@@ -29,7 +30,7 @@ namespace LandaNia.Core.Helpers
                         peak = i;
                     }
                 }
-                points.Add(new DataPoint(peak, data[peak]));
+                points.Add(new DataPoint(peak * 100.0 / Math.Max(1, data.Length - 1), data[peak]));
             }
             return points;
         }

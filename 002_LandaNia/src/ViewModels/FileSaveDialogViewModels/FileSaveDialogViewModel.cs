@@ -719,7 +719,7 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
         }
 
         /// <summary>The SetAutoFileName.</summary>
-        private void SetAutoFileName()
+        internal void SetAutoFileName()
         {
             if (CurrentSaveSetupViewModel == null) {
                 return;
