@@ -154,8 +154,8 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
                 {
                     //Check invalid file name.
                     char[] invalidFilenameChars = Path.GetInvalidFileNameChars();
-                    // An empty name is reported before invalid characters are checked.
-                    if (String.IsNullOrEmpty(FileName))
+                    // An empty or blank name is reported before invalid characters are checked.
+                    if (String.IsNullOrWhiteSpace(FileName))
                     {
                         result = "Empty name.";
                         IsErrorValue = true;
