@@ -8,7 +8,7 @@ namespace Control.Styles
     /// <summary>
     /// Puts the resources of the current theme into the dictionary the host hands over (the
     /// application resources): the system brushes that the default control styles read, and the
-    /// text colour of the buttons.
+    /// text colour of the buttons and combo boxes.
     /// </summary>
     public static class ThemeResourceDictionary
     {
@@ -44,9 +44,12 @@ namespace Control.Styles
                 { SystemColors.ControlBrushKey, background },
                 { SystemColors.WindowTextBrushKey, foreground },
                 { SystemColors.ControlTextBrushKey, foreground },
-                // The default button face stays light grey in both themes, so buttons keep dark text.
+                // The default button and combo box faces stay light grey in both themes, so they keep
+                // dark text; a combo box's items lie on the window brush and take the theme's text.
                 { typeof(Button), new Style(typeof(Button)) { Setters = { new Setter(Button.ForegroundProperty, Brushes.Black) } } },
                 { typeof(RepeatButton), new Style(typeof(RepeatButton)) { Setters = { new Setter(RepeatButton.ForegroundProperty, Brushes.Black) } } },
+                { typeof(ComboBox), new Style(typeof(ComboBox)) { Setters = { new Setter(ComboBox.ForegroundProperty, Brushes.Black) } } },
+                { typeof(ComboBoxItem), new Style(typeof(ComboBoxItem)) { Setters = { new Setter(ComboBoxItem.ForegroundProperty, foreground) } } },
             };
 
             if (_themeResources != null)
