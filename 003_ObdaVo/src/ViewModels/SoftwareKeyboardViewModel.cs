@@ -247,9 +247,8 @@ namespace ObdaVo.ViewModels
                 // InputText only covers a null string result.
                 InputText(input.ToString());
 
-                // Overwrites the key name SetCurrentKey set inside InputText, so Key shows the raw
-                // input (" " rather than "Space").
-                Key = input.ToString();
+                // Key follows the cursor SetCurrentKey chose inside InputText ("Space" for " ").
+                Key = CurrentKey.Key;
             });
 
             DoneCommand = new DelegateCommand(() =>
@@ -316,7 +315,8 @@ namespace ObdaVo.ViewModels
         public void DoneText()
         {
             var args = new KeyboardDoneEventArgs();
-            args.InputText = DisplayText;
+            // The spaces that moving the caret past the end padded on are not part of the text.
+            args.InputText = DisplayText.Substring(0, DisplayTextActualLength);
             OnKeyboardDone(args);
         }
 

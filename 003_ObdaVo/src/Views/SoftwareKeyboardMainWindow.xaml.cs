@@ -111,7 +111,7 @@ namespace ObdaVo.Views
 
         protected override void OnPreviewKeyDown(KeyEventArgs e)
         {
-            base.OnKeyDown(e);
+            base.OnPreviewKeyDown(e);
 
             if (this.KeyboardViewModel == null)
             {

@@ -194,7 +194,7 @@ namespace ObdaVo.ViewModels.KeyboardViewModels
             Cursors["BackSpace1"]
                 .SetNextKeys(Cursors["+"], Cursors["Q"], Cursors["Left"], Cursors["Delete1"]);
             Cursors["BackSpace2"]
-                .SetNextKeys(Cursors["+"], Cursors["W"], Cursors["Right"], Cursors["Delete2"]);
+                .SetNextKeys(Cursors["+"], Cursors["Q"], Cursors["Right"], Cursors["Delete2"]);
             // Q moves left to BackSpace2, the last key of the row above.
             Cursors["Q"]
                 .SetNextKeys(Cursors["BackSpace2"], Cursors["W"], Cursors["!"], Cursors["Caps"]);

@@ -13,14 +13,17 @@ namespace ObdaVo.Views.KeyboardViews
         /// <summary>
         /// Set by every PreviewTouchUp handler after it has already acted, and cleared by every
         /// Click handler. The Click that WPF promotes from the same touch then sees true and does
-        /// nothing, so each key fires once. A Click from a mouse or from a touch with no promoted
-        /// click leaves the flag false.
+        /// nothing, so each key fires once. A mouse press of its own clears a flag that no
+        /// promoted click took.
         /// </summary>
         private bool _hasTouched;
 
         public LowerCaseKeyboardView()
         {
             InitializeComponent();
+            // A press of the mouse itself (not one promoted from a touch) clears a flag that no
+            // promoted Click took, e.g. after a finger slid off the key.
+            PreviewMouseDown += (s, e) => { if (e.StylusDevice == null) _hasTouched = false; };
         }
 
         private void InputButton_Click(object sender, System.Windows.RoutedEventArgs e)

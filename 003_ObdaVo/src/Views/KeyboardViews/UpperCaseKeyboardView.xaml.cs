@@ -22,6 +22,9 @@ namespace ObdaVo.Views.KeyboardViews
         public UpperCaseKeyboardView()
         {
             InitializeComponent();
+            // A press of the mouse itself (not one promoted from a touch) clears a flag that no
+            // promoted Click took, e.g. after a finger slid off the key.
+            PreviewMouseDown += (s, e) => { if (e.StylusDevice == null) _hasTouched = false; };
         }
 
         /// <summary>
