@@ -301,12 +301,13 @@ namespace Control.Controls
 
 			ProcNotYet();
 
+			if( this.UseDecimalPoint == false ) {
+				return;
+			}
+
 			// An empty entry becomes "0." rather than ".", so digits that follow still form a
 			// parseable number.
 			if( string.IsNullOrWhiteSpace( Input ) ) {
-				if( this.UseDecimalPoint == false ) {
-					return;
-				}
 				// 空だったら、0.を追加
 				Input = "0.";
 				return;

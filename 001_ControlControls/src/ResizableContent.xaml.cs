@@ -14,7 +14,11 @@ namespace Control.Controls
         public static readonly DependencyProperty IsResizableProperty =
             DependencyProperty.Register("IsResizable", typeof(bool), typeof(ResizablePanel), new PropertyMetadata(true));
         public static readonly DependencyProperty ResizeAreaSizeProperty =
-            DependencyProperty.Register("ResizeAreaSize", typeof(double), typeof(ResizablePanel), new PropertyMetadata(3.0));
+            DependencyProperty.Register("ResizeAreaSize", typeof(double), typeof(ResizablePanel), new PropertyMetadata(3.0, (d, e) =>
+            {
+                d.SetValue(ResizeAreaBorderSizeProperty, new Thickness((double)e.NewValue));
+                d.SetValue(ResizeGridLengthProperty, new GridLength((double)e.NewValue));
+            }));
         public static readonly DependencyProperty ResizeAreaBorderSizeProperty =
             DependencyProperty.Register("ResizeAreaBorderSize", typeof(Thickness), typeof(ResizablePanel), new PropertyMetadata(new Thickness(3)));
         public static readonly DependencyProperty ResizeGridLengthProperty =
@@ -38,8 +42,8 @@ namespace Control.Controls
 
         /// <summary>
         /// The border thickness and grid length are derived from this size so the resize area stays
-        /// uniform, e.g. 3 gives Thickness(3) and GridLength(3). This happens only through this
-        /// setter, not through a binding or a style.
+        /// uniform, e.g. 3 gives Thickness(3) and GridLength(3), also when markup, a style or a
+        /// binding sets it.
         /// </summary>
         public double ResizeAreaSize
         {
