@@ -316,7 +316,8 @@ namespace ObdaVo.ViewModels
         {
             var args = new KeyboardDoneEventArgs();
             // The spaces that moving the caret past the end padded on are not part of the text.
-            args.InputText = DisplayText.Substring(0, DisplayTextActualLength);
+            DisplayText = DisplayText.Substring(0, DisplayTextActualLength);
+            args.InputText = DisplayText;
             OnKeyboardDone(args);
         }
 
