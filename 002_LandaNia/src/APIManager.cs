@@ -180,6 +180,11 @@ namespace LandaNia
         private Views.FilePathSelectMainWindow _pathSelectedWindow;
 
         /// <summary>
+        /// USB接続イベントの監視。TerminateFilerが停止する
+        /// </summary>
+        private ManagementEventWatcher _usbEventWatcher;
+
+        /// <summary>
         /// ダイアログ種別ごとのダイアログ
         /// </summary>
         private Dictionary<EnumManager.FileDialogType, Core.Interfaces.DialogInterfaces.IFileDialogCommonMainView> _dialogDic = new Dictionary<EnumManager.FileDialogType, Core.Interfaces.DialogInterfaces.IFileDialogCommonMainView>();
@@ -672,10 +677,13 @@ namespace LandaNia
         {
             foreach (var dialog in _dialogDic)
             {
-                // Asks every dialog to stop its drive-monitor task and then detaches the
-                // dispatcher handler; the USB watcher is not stopped.
+                // Asks every dialog to stop its drive-monitor task, then closes the path select
+                // window, stops the USB watcher and detaches the dispatcher handler.
                 dialog.Value.TerminateFiler();
             }
+            _pathSelectedWindow?.TerminateFiler();
+            _usbEventWatcher?.Stop();
+            _usbEventWatcher?.Dispose();
             WpfApp.Current.DispatcherUnhandledException -= OnDispatcherUnhandledException;
         }
         #endregion About Drive
@@ -3004,10 +3012,9 @@ namespace LandaNia
         /// </summary>
         internal void WatchUsbEvent()
         {
-            // The watcher is held only by this local and is never stopped here, so every
-            // APIManager built keeps its own WMI subscription alive while events arrive. Events
-            // are raised on a WMI thread, not on the WPF dispatcher.
-            ManagementEventWatcher eventWatcher = new ManagementEventWatcher();
+            // Every APIManager built keeps its own WMI subscription until TerminateFiler stops it.
+            // Events are raised on a WMI thread, not on the WPF dispatcher.
+            ManagementEventWatcher eventWatcher = _usbEventWatcher = new ManagementEventWatcher();
             // In Win32_VolumeChangeEvent, EventType 2 is device arrival and 3 is device removal,
             // so both inserting and pulling a volume reach the handler. Configuration-change
             // events are filtered out by the query.

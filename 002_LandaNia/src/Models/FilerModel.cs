@@ -90,12 +90,13 @@ namespace LandaNia.Models
             try
             {
                 // The query is lazy, so it is enumerated again every time FileList is read, and
-                // errors can surface at that point instead of in this try block.
+                // errors can surface at that point instead of in this try block. Folders come
+                // first, then files.
                 var files = Directory
                     .EnumerateFileSystemEntries(path, "*")
                     .Select(f => new FileInfo(f))
                     .Where(w => !w.Attributes.HasFlag(FileAttributes.Hidden))
-                    .OrderBy(s => s.Attributes | FileAttributes.Directory);
+                    .OrderByDescending(s => s.Attributes & FileAttributes.Directory);
 
                 this.FileList = files;
                 // The state is only updated after the enumeration has been set up, so an invalid

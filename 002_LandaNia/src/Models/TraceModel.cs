@@ -274,32 +274,14 @@ namespace LandaNia.Models
                 double val = ConvertLevelUnitFromDeca(OsaUtility.LinConv(RefLevel), this._levelUnitLin);
 
                 int dg = GetVerticalDigits();
-                switch (this._levelUnitLin)
-                {
-                    case LevelUnitLin.mW:
-                        unit = " mW";
-                        break;
-                    case LevelUnitLin.uW:
-                        unit = " μW";
-                        break;
-                    case LevelUnitLin.nW:
-                        unit = " nW";
-                        break;
-                    case LevelUnitLin.pW:
-                        unit = " pW";
-                        break;
-                    case LevelUnitLin.None:
-                    default:
-                        unit = "";
-                        break;
-                }
 
+                // unit already starts with a space and carries the per-nm or per-THz suffix.
                 // One digit means the value is rounded to a whole number, yet shown with one
                 // decimal place.
                 if (dg == 1)
                 {
                     double valRound = Math.Round(val);
-                    return valRound.ToString("f1") + " " + unit;
+                    return valRound.ToString("f1") + unit;
                 }
                 else
                 {
@@ -307,13 +289,13 @@ namespace LandaNia.Models
                     // Truncating before formatting stops ToString from rounding the last digit up.
                     double valRound = Math.Truncate(val * mul) / mul;
                     format = string.Format("f{0}", dg);
-                    return valRound.ToString(format) + " " + unit;
+                    return valRound.ToString(format) + unit;
                 }
             }
             else if (YScaleType == (int)YAxisScaleType.SCALE_LOG)
             {
                 format = "F1";
-                ret = RefLevel.ToString(format) + " dBm";
+                ret = RefLevel.ToString(format) + " " + unit;
                 return ret;
             }
 
@@ -429,13 +411,12 @@ namespace LandaNia.Models
 
                 // This picks the largest of mW, μW, nW and pW that gives the reference level a
                 // value of at least 1. For example, 0.0005 mW becomes 0.5 μW and then 500 nW, so
-                // the unit is nW. A value of zero or below would never reach 1 and would step past
-                // pW.
+                // the unit is nW. A level still below 1 at pW stays in pW.
                 if (this.YScaleType == (int)YAxisScaleType.SCALE_LIN)
                 {
                     double val = OsaUtility.LinConv(RefLevel);
                     this._levelUnitLin = LevelUnitLin.mW;
-                    while (val < 1)
+                    while (val < 1 && this._levelUnitLin < LevelUnitLin.pW)
                     {
                         val = val * 1000;
                         this._levelUnitLin = this._levelUnitLin + 1;

@@ -221,12 +221,14 @@ namespace LandaNia.ViewModels
             {
                 var oriTemp = item.FullPath;
                 string tar = "";
-                // A path that cannot be combined stops the whole batch: items already copied stay
-                // copied, the progress dialog stays open and SelectedItems is not cleared.
+                // A path that cannot be combined fails that item only, like an item whose copy
+                // throws.
                 if (!FileOperationHelper.TryPathCombine(_filerModel.CurrentDir, System.IO.Path.GetFileName(item.FileName), out tar))
                 {
                     //PathError
-                    return false;
+                    failedList.Add(item);
+                    progressDialog.CountUp();
+                    continue;
                 }
                 try
                 {
@@ -268,12 +270,13 @@ namespace LandaNia.ViewModels
             {
                 var oriTemp = item.FullPath;
                 string tar = "";
-                // Same early exit as in ExecuteCopy: the progress dialog stays open and the
-                // remaining items are not moved.
+                // As in ExecuteCopy, a path that cannot be combined fails that item only.
                 if (!FileOperationHelper.TryPathCombine(_filerModel.CurrentDir, System.IO.Path.GetFileName(item.FileName), out tar))
                 {
                     //PathCombine Error
-                    return false;
+                    failedList.Add(item);
+                    progressDialog.CountUp();
+                    continue;
                 }
                 try
                 {
@@ -314,10 +317,9 @@ namespace LandaNia.ViewModels
                     if (_startUpDir != _filerModel.CurrentDir)
                     {
                         // A folder cannot be copied or moved into itself or its own subtree, so
-                        // any selected directory whose path prefixes the current folder blocks
-                        // execution. The test is a plain string prefix, so "C:\A" also blocks
-                        // "C:\AB".
-                        if (SelectedItems.Where(w => w.IsDirectory).FirstOrDefault(s => _filerModel.CurrentDir.StartsWith(s.FullPath )) == null)
+                        // any selected directory that is the current folder or one of its parents
+                        // blocks execution; "C:\A" does not block its sibling "C:\AB".
+                        if (SelectedItems.Where(w => w.IsDirectory).FirstOrDefault(s => (_filerModel.CurrentDir + System.IO.Path.DirectorySeparatorChar).StartsWith(s.FullPath + System.IO.Path.DirectorySeparatorChar)) == null)
                         {
                             flag = true;
                         }

@@ -123,7 +123,11 @@ namespace LandaNia.Views
         private void filePathSelectDialog_Closing(object sender, CancelEventArgs e)
         {
             // A system close becomes a hide, so the single instance stays usable for the next
-            // ShowPathSelectDialog.
+            // ShowPathSelectDialog. The close of TerminateFiler goes through.
+            if (this._isInvalid)
+            {
+                return;
+            }
             e.Cancel = true;
             this.CloseFileDialog();
         }
@@ -174,7 +178,9 @@ namespace LandaNia.Views
             // The owner ignores input until CloseFileDialog turns hit testing back on.
             parentWindow.IsHitTestVisible = false;
             // Kept in a field so the handler can remove itself. Each show therefore leaves exactly
-            // one close callback, and closeAction runs once per close.
+            // one close callback, and closeAction runs once per close; a show before the last one
+            // closed drops that show's callback.
+            this.DialogClose -= this._closeEventHandler;
             this._closeEventHandler = (s, e) =>
             {
                 closeAction?.Invoke();
@@ -274,8 +280,9 @@ namespace LandaNia.Views
                 return;
             }
 
-            this.Close();
+            // Set first, so the Closing handler lets this close through.
             this._isInvalid = true;
+            this.Close();
         }
 
         /// <summary>

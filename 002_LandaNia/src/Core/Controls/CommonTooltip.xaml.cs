@@ -115,9 +115,10 @@ namespace LandaNia.Core.Controls
             this.IsTooltipClosed = false;
             this.IsTooltipOpened = true;
 
+            // Begun controllable, so the Stop in OnDisplayTooltip can end it.
             if (this.Resources["close"] is Storyboard close)
             {
-                close.Begin(this);
+                close.Begin(this, true);
             }
         }
 

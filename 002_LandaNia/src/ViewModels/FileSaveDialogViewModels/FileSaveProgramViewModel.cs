@@ -59,8 +59,8 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
             /// </summary>
             public FileSaveProgramViewModel()
             {
-                // Builds 64 empty slots numbered "01" to "64", so list index no holds the program
-                // numbered no+1.
+                // Builds 64 empty slots numbered "01" to "64", so list index no-1 holds the program
+                // numbered no.
                 for(int i=1; i<65; ++i)
                 {
                     ProgramList.Add(new programList { Us = "", No = i.ToString("00"), Name = "" });
@@ -78,13 +78,13 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
                 // Any non-zero active value is marked with "*"; zero clears the mark.
                 if (active == 0)
                 {
-                    ProgramList[no].Us = "";
+                    ProgramList[no - 1].Us = "";
                 }else
                 {
-                    ProgramList[no].Us = "*";
+                    ProgramList[no - 1].Us = "*";
                 }
-                // The index no is zero-based and must be in 0..63, or the list indexer throws.
-                ProgramList[no].Name = label;
+                // The program number no counts from 1, as in the load dialog.
+                ProgramList[no - 1].Name = label;
             }
         }
     }

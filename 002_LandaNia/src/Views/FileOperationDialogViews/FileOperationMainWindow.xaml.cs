@@ -170,8 +170,9 @@ namespace LandaNia.Views.FileOperationDialogViews
                 return;
             }
 
-            this.Close();
+            // Set first, so the Closing handler lets this close through.
             this._isInvalid = true;
+            this.Close();
         }
 
         /// <summary>
@@ -203,7 +204,12 @@ namespace LandaNia.Views.FileOperationDialogViews
 
         private void mainWin_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // A system close becomes a hide. The instance stays reusable until TerminateFiler.
+            // A system close becomes a hide. The instance stays reusable until TerminateFiler,
+            // whose close goes through.
+            if (this._isInvalid)
+            {
+                return;
+            }
             e.Cancel = true;
             this.CloseFileDialog();
         }

@@ -179,8 +179,9 @@ namespace LandaNia.Views.FileSaveDialogViews
                 return;
             }
 
-            this.Close();
+            // Set first, so the Closing handler lets this close through.
             this._isInvalid = true;
+            this.Close();
         }
 
         /// <summary>
@@ -212,7 +213,12 @@ namespace LandaNia.Views.FileSaveDialogViews
 
         private void mainWin_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // A system close becomes a hide. The instance stays reusable until TerminateFiler.
+            // A system close becomes a hide. The instance stays reusable until TerminateFiler,
+            // whose close goes through.
+            if (this._isInvalid)
+            {
+                return;
+            }
             e.Cancel = true;
             this.CloseFileDialog();
         }

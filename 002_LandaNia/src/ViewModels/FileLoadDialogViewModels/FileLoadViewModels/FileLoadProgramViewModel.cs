@@ -108,16 +108,15 @@ namespace LandaNia.ViewModels.FileLoadDialogViewModels.FileLoadViewModels
             // Any nonzero active shows "*"; only 0 leaves the state column blank.
             if (active == 0)
             {
-                // no is used directly as the list index, so only 0 to 63 are valid; anything else
-                // throws ArgumentOutOfRangeException.
-                ProgLoadList[no].Us = "";
+                // no counts from 1, so program 1 is the first row and 64 the last.
+                ProgLoadList[no - 1].Us = "";
             }
             else
             {
-                ProgLoadList[no].Us = "*";
+                ProgLoadList[no - 1].Us = "*";
             }
 
-            ProgLoadList[no].Name = label;
+            ProgLoadList[no - 1].Name = label;
         }
 
         #region event function
