@@ -677,11 +677,10 @@ namespace LandaNia
         {
             foreach (var dialog in _dialogDic)
             {
-                // Asks every dialog to stop its drive-monitor task, then closes the path select
-                // window, stops the USB watcher and detaches the dispatcher handler.
+                // Asks every dialog to stop its drive-monitor task, then stops the USB watcher and
+                // detaches the dispatcher handler.
                 dialog.Value.TerminateFiler();
             }
-            _pathSelectedWindow?.TerminateFiler();
             _usbEventWatcher?.Stop();
             _usbEventWatcher?.Dispose();
             WpfApp.Current.DispatcherUnhandledException -= OnDispatcherUnhandledException;
