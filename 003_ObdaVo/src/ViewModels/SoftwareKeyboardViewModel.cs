@@ -245,10 +245,8 @@ namespace ObdaVo.ViewModels
             {
                 // input.ToString() throws if the command parameter is null; the null check inside
                 // InputText only covers a null string result.
-                InputText(input.ToString());
-
                 // Key follows the cursor SetCurrentKey chose inside InputText ("Space" for " ").
-                Key = CurrentKey.Key;
+                InputText(input.ToString());
             });
 
             DoneCommand = new DelegateCommand(() =>
