@@ -26,7 +26,7 @@ namespace Tests
             {
                 root = root.Parent;
             }
-            var addresses = Directory.EnumerateFiles(Path.Combine(root.FullName, "002_LandaNia", "src"), "*.*", SearchOption.AllDirectories)
+            var addresses = Directory.EnumerateFiles(Path.Combine(root.FullName, "LandaNia", "src"), "*.*", SearchOption.AllDirectories)
                                      .Where(f => f.EndsWith(".cs") || f.EndsWith(".xaml", StringComparison.OrdinalIgnoreCase))
                                      .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"/LandaNia;component/([^""]+)\.xaml", RegexOptions.IgnoreCase))
                                      .Select(m => m.Groups[1].Value.ToLowerInvariant() + ".baml")
