@@ -254,7 +254,7 @@ namespace Control.Controls
                 return;
             }
 
-            ProcNotYet();
+            EndNotSetValueYet();
 
             double enterValue = 0;
             // Null becomes empty first so the appends below work. This assignment itself raises
@@ -299,7 +299,7 @@ namespace Control.Controls
                 return;
             }
 
-			ProcNotYet();
+			EndNotSetValueYet();
 
 			if( this.UseDecimalPoint == false ) {
 				return;
@@ -329,7 +329,7 @@ namespace Control.Controls
 		/// <summary>
 		/// 未入力終了
 		/// </summary>
-		private void ProcNotYet()
+		private void EndNotSetValueYet()
 		{
 			// The first key after a value was shown clears it, so typing replaces that value
 			// instead of appending to it. Increment and decrement only reset the flag, so they
@@ -349,7 +349,7 @@ namespace Control.Controls
                 return;
             }
 
-            ProcNotYet();
+            EndNotSetValueYet();
 
             if( string.IsNullOrWhiteSpace( Input ) ) {
                 return;
@@ -386,7 +386,7 @@ namespace Control.Controls
                 return;
             }
 
-            ProcNotYet();
+            EndNotSetValueYet();
 
             if( string.IsNullOrEmpty( Input ) ) {
                 return;
@@ -459,13 +459,12 @@ namespace Control.Controls
 			}
 
             // Without a Step, the unit is 10 to the power of minus DecimalPoint, so DecimalPoint 2
-            // steps by 0.01. Because ?? binds looser than *, the multiplication applies only to
-            // the fallback.
+            // steps by 0.01.
             double enterValue;
             if ( double.TryParse( Input, out enterValue ) ) {
                 // Step値が設定されている場合はそちらを優先。
                 // されていない場合は小数点以下使用時を1の単位にして計算する。
-                double addValue = this.Step ?? 1 * ( Math.Pow( 0.1, this.DecimalPoint ) );
+                double addValue = this.Step ?? Math.Pow( 0.1, this.DecimalPoint );
 
                 // 丸め込まないと表示がおかしくなることがある。
                 double value = Math.Round( enterValue + addValue, this.DecimalPoint );
@@ -549,7 +548,7 @@ namespace Control.Controls
             if ( double.TryParse( Input, out enterValue ) ) {
                 // Step値が設定されている場合はそちらを優先。
                 // されていない場合は小数点以下使用時を1の単位にして計算する。
-                double subValue = this.Step ?? 1 * ( Math.Pow( 0.1, this.DecimalPoint ) );
+                double subValue = this.Step ?? Math.Pow( 0.1, this.DecimalPoint );
 
                 // 丸め込まないと表示がおかしくなることがある。
                 double value = Math.Round( enterValue - subValue, this.DecimalPoint );
@@ -641,11 +640,8 @@ namespace Control.Controls
                 // whole number, so a value already at this precision is not cut one unit lower.
                 // Example: 1.2345 with 2 places gives 123.45, floor 123, result 1.23. Negative
                 // values go toward minus infinity, so -1.235 gives -1.24.
-                var tempValue2 = Math.Round( tempValue, decimalPoint );
-                var tempValue3 = Math.Floor( tempValue2 );
-                var tempValue4 = tempValue3 / baseValue;
-                var tempValue5 = Math.Round( tempValue4, decimalPoint );
-                return tempValue5;
+                return Math.Round( Math.Floor( Math.Round( tempValue, decimalPoint ) ) / baseValue, decimalPoint );
+
             }
             else
             {

@@ -24,14 +24,14 @@ namespace Control.Controls
         /// characters outside digits, '-' and (when DecimalPoint is not 0) '.'.
         /// </summary>
         private static readonly DependencyProperty ValueTempStrProperty =
-            DependencyProperty.Register("ValueTempStr", typeof(string), typeof(InputTextBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnMyControlTempPropertyChanged));
+            DependencyProperty.Register("ValueTempStr", typeof(string), typeof(InputTextBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueTempStrChanged));
         public string ValueTempStr
         {
             get { return (string)GetValue(ValueTempStrProperty); }
             set { SetValue(ValueTempStrProperty, value); }
         }
         public static readonly DependencyProperty ValueProperty =
-            DependencyProperty.Register("Value", typeof(double?), typeof(InputTextBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnMyControlPropertyChanged));
+            DependencyProperty.Register("Value", typeof(double?), typeof(InputTextBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueRuleChanged));
         /// <summary>
         /// Value is always clamped, rounded and stepped before being stored, and ValueTempStr is
         /// rewritten to match.
@@ -48,8 +48,7 @@ namespace Control.Controls
                     value = InputPanel.ConvertMinMaxInRangeValue((double)value, this.MaxValue, this.MinValue);
                     value = Math.Round((double)value, this.DecimalPoint, MidpointRounding.AwayFromZero);
                     value = ConvertStepValue((double)value, this.Step);
-                    string newValueStr = InputPanel.ConvertDecimalStr(value, this.DecimalPoint, this.ValueTempStr);
-                    this.ValueTempStr = newValueStr;
+                    this.ValueTempStr = InputPanel.ConvertDecimalStr(value, this.DecimalPoint, this.ValueTempStr);
                 }
                 else
                 {
@@ -62,7 +61,7 @@ namespace Control.Controls
                     }
                 }
 
-                // Skipping an equal value stops OnMyControlPropertyChanged from re-entering this
+                // Skipping an equal value stops OnValueRuleChanged from re-entering this
                 // setter without end.
                 if (Value != value) SetValue(ValueProperty, value);                
             }
@@ -84,7 +83,7 @@ namespace Control.Controls
         }
 
         public static readonly DependencyProperty MaxLengthProperty =
-            DependencyProperty.Register("MaxLength", typeof(int), typeof(InputTextBox), new FrameworkPropertyMetadata(10, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnMyControlPropertyChanged));
+            DependencyProperty.Register("MaxLength", typeof(int), typeof(InputTextBox), new FrameworkPropertyMetadata(10, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueRuleChanged));
         public int MaxLength
         {
             get { return (int)GetValue(MaxLengthProperty); }
@@ -106,7 +105,7 @@ namespace Control.Controls
         }
 
         public static readonly DependencyProperty DecimalPointProperty =
-            DependencyProperty.Register("DecimalPoint", typeof(int), typeof(InputTextBox), new FrameworkPropertyMetadata(8, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnMyControlPropertyChanged));
+            DependencyProperty.Register("DecimalPoint", typeof(int), typeof(InputTextBox), new FrameworkPropertyMetadata(8, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueRuleChanged));
         public int DecimalPoint
         {
             get { return (int)GetValue(DecimalPointProperty); }
@@ -118,7 +117,7 @@ namespace Control.Controls
         }
 
         public static readonly DependencyProperty DefaultValueProperty =
-            DependencyProperty.Register("DefaultValue", typeof(double?), typeof(InputTextBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnMyControlPropertyChanged));
+            DependencyProperty.Register("DefaultValue", typeof(double?), typeof(InputTextBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueRuleChanged));
         public double? DefaultValue
         {
             get { return (double?)GetValue(DefaultValueProperty); }
@@ -130,7 +129,7 @@ namespace Control.Controls
         }
 
         public static readonly DependencyProperty MaxValueProperty =
-        DependencyProperty.Register("MaxValue", typeof(double?), typeof(InputTextBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnMyControlPropertyChanged));
+        DependencyProperty.Register("MaxValue", typeof(double?), typeof(InputTextBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueRuleChanged));
         public double? MaxValue
         {
             get { return (double?)GetValue(MaxValueProperty); }
@@ -142,7 +141,7 @@ namespace Control.Controls
         }
 
         public static readonly DependencyProperty MinValueProperty =
-            DependencyProperty.Register("MinValue", typeof(double?), typeof(InputTextBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnMyControlPropertyChanged));
+            DependencyProperty.Register("MinValue", typeof(double?), typeof(InputTextBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueRuleChanged));
         public double? MinValue
         {
             get { return (double?)GetValue(MinValueProperty); }
@@ -268,7 +267,7 @@ namespace Control.Controls
         /// Restores the old text when the new one has invalid characters; the first value, with
         /// OldValue null, is kept as is.
         /// </summary>
-        private static void OnMyControlTempPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void OnValueTempStrChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             InputTextBox inputTextBox = d as InputTextBox;
             if (inputTextBox == null) return; // not of the proper type - exit
@@ -294,7 +293,7 @@ namespace Control.Controls
         /// its setter applies the current rules when a change arrives by binding, since binding
         /// bypasses the CLR setter.
         /// </summary>
-        private static void OnMyControlPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void OnValueRuleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             InputTextBox inputTextBox = d as InputTextBox;
             if (inputTextBox == null) return; // not of the proper type - exit
@@ -459,7 +458,8 @@ namespace Control.Controls
             double result;
             if (double.TryParse(ValueTempStr, out result))
             {
-                double plusMinusAmount = Step != null ? (double)Step : ((double)1 * Math.Pow((double)0.1, (double)DecimalPoint));
+                double plusMinusAmount = Step != null ? (double)Step : Math.Pow(0.1, DecimalPoint);
+
 
                 if (isPlus)
                 {

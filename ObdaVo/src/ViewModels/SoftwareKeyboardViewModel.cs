@@ -25,7 +25,7 @@ namespace ObdaVo.ViewModels
         private string _key;
         private Cursor _currentKey;
         private bool _isInputFileName;
-        private int maxLength = 100;
+        private int _maxLength = 100;
         private EnumManager.KeyboardType _keyboard;
 
         public string DisplayText
@@ -52,8 +52,8 @@ namespace ObdaVo.ViewModels
 
         public int MaxLength
         {
-            get { return maxLength; }
-            set { SetProperty(ref maxLength, value); }
+            get { return _maxLength; }
+            set { SetProperty(ref _maxLength, value); }
         }
 
         public string ExtensionText
@@ -85,7 +85,7 @@ namespace ObdaVo.ViewModels
         {
             // Length up to the last non-space character; trailing spaces added by moving the caret
             // right past the end are not counted.
-            get { return GetTextActualLenght(_displayText); }
+            get { return GetTextActualLength(_displayText); }
         }
 
         public int CurrentKeyX { get; private set; } 
@@ -478,7 +478,7 @@ namespace ObdaVo.ViewModels
         /// Returns the index just after the last non-space character: "ab  " gives 2, "   " gives
         /// 0, and null gives 0.
         /// </summary>
-        private int GetTextActualLenght(string str)
+        private int GetTextActualLength(string str)
         {
             var actualLength = 0;
 

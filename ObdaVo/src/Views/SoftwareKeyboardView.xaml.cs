@@ -33,13 +33,12 @@ namespace ObdaVo.Views
         private void KeyboardView_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             // Set key values for other input methods.
-            string inputText = e.Text;
-
             SoftwareKeyboardViewModel viewModel = DataContext as SoftwareKeyboardViewModel;
             if (viewModel != null)
             {
-                viewModel.SetCurrentKey(inputText);
+                viewModel.SetCurrentKey(e.Text);
             }
+
         }
 
         private void KeyboardView_PreviewKeyDown(object sender, KeyEventArgs e)

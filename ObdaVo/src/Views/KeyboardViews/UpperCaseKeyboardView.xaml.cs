@@ -36,9 +36,9 @@ namespace ObdaVo.Views.KeyboardViews
         {
             if (!_hasTouched)
             {
-                Button _clickedButton = sender as Button;
+                Button clickedButton = sender as Button;
 
-                if (_clickedButton == null)
+                if (clickedButton == null)
                 {
                     return;
                 }
@@ -46,13 +46,13 @@ namespace ObdaVo.Views.KeyboardViews
 
                 // GetWindow returns null when the button is not in a window, and the cast gives
                 // null for any other window type. In both cases the press is ignored.
-                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
                 if (w != null)
                 {
                     // CommandParameter must be set on every input button. A null parameter throws
                     // here.
-                    string txt = _clickedButton.CommandParameter.ToString();
+                    string txt = clickedButton.CommandParameter.ToString();
 
                     w.KeyboardViewModel.InputText(txt);
                 }
@@ -68,15 +68,15 @@ namespace ObdaVo.Views.KeyboardViews
         {
             if (!_hasTouched)
             {
-                Button _clickedButton = sender as Button;
+                Button clickedButton = sender as Button;
 
-                if (_clickedButton == null)
+                if (clickedButton == null)
                 {
                     return;
                 }
 
 
-                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
                 if (w != null)
                 {
@@ -91,15 +91,15 @@ namespace ObdaVo.Views.KeyboardViews
         {
             if (!_hasTouched)
             {
-                Button _clickedButton = sender as Button;
+                Button clickedButton = sender as Button;
 
-                if (_clickedButton == null)
+                if (clickedButton == null)
                 {
                     return;
                 }
 
 
-                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
                 if (w != null)
                 {
@@ -114,15 +114,15 @@ namespace ObdaVo.Views.KeyboardViews
         {
             if (!_hasTouched)
             {
-                Button _clickedButton = sender as Button;
+                Button clickedButton = sender as Button;
 
-                if (_clickedButton == null)
+                if (clickedButton == null)
                 {
                     return;
                 }
 
 
-                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
                 if (w != null)
                 {
@@ -137,15 +137,15 @@ namespace ObdaVo.Views.KeyboardViews
         {
             if (!_hasTouched)
             {
-                Button _clickedButton = sender as Button;
+                Button clickedButton = sender as Button;
 
-                if (_clickedButton == null)
+                if (clickedButton == null)
                 {
                     return;
                 }
 
 
-                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
                 if (w != null)
                 {
@@ -160,15 +160,15 @@ namespace ObdaVo.Views.KeyboardViews
         {
             if (!_hasTouched)
             {
-                Button _clickedButton = sender as Button;
+                Button clickedButton = sender as Button;
 
-                if (_clickedButton == null)
+                if (clickedButton == null)
                 {
                     return;
                 }
 
 
-                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
                 if (w != null)
                 {
@@ -184,15 +184,15 @@ namespace ObdaVo.Views.KeyboardViews
 
             if (!_hasTouched)
             {
-                Button _clickedButton = sender as Button;
+                Button clickedButton = sender as Button;
 
-                if (_clickedButton == null)
+                if (clickedButton == null)
                 {
                     return;
                 }
 
 
-                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+                SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
                 if (w != null)
                 {
@@ -209,15 +209,15 @@ namespace ObdaVo.Views.KeyboardViews
         /// </summary>
         private void BackSpaceButton_PreviewTouchUp(object sender, TouchEventArgs e)
         {
-            Button _clickedButton = sender as Button;
+            Button clickedButton = sender as Button;
 
-            if (_clickedButton == null)
+            if (clickedButton == null)
             {
                 return;
             }
 
 
-            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
             if (w != null)
             {
@@ -231,15 +231,15 @@ namespace ObdaVo.Views.KeyboardViews
 
         private void DeleteButton_PreviewTouchUp(object sender, TouchEventArgs e)
         {
-            Button _clickedButton = sender as Button;
+            Button clickedButton = sender as Button;
 
-            if (_clickedButton == null)
+            if (clickedButton == null)
             {
                 return;
             }
 
 
-            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
             if (w != null)
             {
@@ -251,15 +251,15 @@ namespace ObdaVo.Views.KeyboardViews
 
         private void ClearButton_PreviewTouchUp(object sender, TouchEventArgs e)
         {
-            Button _clickedButton = sender as Button;
+            Button clickedButton = sender as Button;
 
-            if (_clickedButton == null)
+            if (clickedButton == null)
             {
                 return;
             }
 
 
-            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
             if (w != null)
             {
@@ -271,15 +271,15 @@ namespace ObdaVo.Views.KeyboardViews
 
         private void ChangeKeyboardToGreekAlphabetButton_PreviewTouchUp(object sender, TouchEventArgs e)
         {
-            Button _clickedButton = sender as Button;
+            Button clickedButton = sender as Button;
 
-            if (_clickedButton == null)
+            if (clickedButton == null)
             {
                 return;
             }
 
 
-            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
             if (w != null)
             {
@@ -289,17 +289,17 @@ namespace ObdaVo.Views.KeyboardViews
             _hasTouched = true;
         }
 
-        private void ChangeKeyboardToLowerCaseButtonPreviewTouchUp(object sender, TouchEventArgs e)
+        private void ChangeKeyboardToLowerCaseButton_PreviewTouchUp(object sender, TouchEventArgs e)
         {
-            Button _clickedButton = sender as Button;
+            Button clickedButton = sender as Button;
 
-            if (_clickedButton == null)
+            if (clickedButton == null)
             {
                 return;
             }
 
 
-            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
             if (w != null)
             {
@@ -315,15 +315,15 @@ namespace ObdaVo.Views.KeyboardViews
         /// </summary>
         private void DoneButton_PreviewTouchUp(object sender, TouchEventArgs e)
         {
-            Button _clickedButton = sender as Button;
+            Button clickedButton = sender as Button;
 
-            if (_clickedButton == null)
+            if (clickedButton == null)
             {
                 return;
             }
 
 
-            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
             if (w != null)
             {
@@ -369,21 +369,21 @@ namespace ObdaVo.Views.KeyboardViews
         /// </summary>
         private void InputButton_PreviewTouchUp(object sender, TouchEventArgs e)
         {
-            Button _clickedButton = sender as Button;
+            Button clickedButton = sender as Button;
 
-            if (_clickedButton == null)
+            if (clickedButton == null)
             {
                 return;
             }
 
 
-            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(_clickedButton) as SoftwareKeyboardMainWindow;
+            SoftwareKeyboardMainWindow w = System.Windows.Window.GetWindow(clickedButton) as SoftwareKeyboardMainWindow;
 
             if (w != null)
             {
                 // Same rule as the Click path: a button without a CommandParameter throws here
                 // before the flag is set.
-                string txt = _clickedButton.CommandParameter.ToString();
+                string txt = clickedButton.CommandParameter.ToString();
 
                 w.KeyboardViewModel.InputText(txt);
             }
