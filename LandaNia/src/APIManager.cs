@@ -375,8 +375,7 @@ namespace LandaNia
             // Integers that are not defined in Themes are ignored without any error.
             if (Enum.IsDefined(typeof(Control.EnumManager.Themes), theme))
             {
-                var _theme = (Control.EnumManager.Themes)Enum.ToObject(typeof(Control.EnumManager.Themes), theme);
-                SetTheme(_theme);
+                SetTheme((Control.EnumManager.Themes)Enum.ToObject(typeof(Control.EnumManager.Themes), theme));
             }
         }
 
@@ -543,9 +542,10 @@ namespace LandaNia
                 var mainView = _dialogDic[fileDialogType];
                 if (mainView != null)
                 {
-                    var _prevWindow = GetWindow(_currentWindow);
+                    var prevWindow = GetWindow(_currentWindow);
                     // ダイアログを切り替えた場合、前のウィンドウのイベント登録を消す
-                    if (_prevWindow != null) { _prevWindow.IsVisibleChanged -= DialogIsVisibleChanged; }
+                    if (prevWindow != null) { prevWindow.IsVisibleChanged -= DialogIsVisibleChanged; }
+
                     _currentWindow = mainView;
                     mainView.ShowFileDialog();
                     // ダイアログが閉じられたときのイベント登録
@@ -582,28 +582,28 @@ namespace LandaNia
         /// <returns>MainViewから引き出すWindowインスタンスの情報</returns>
         private Window GetWindow(Core.Interfaces.DialogInterfaces.IFileDialogCommonMainView iWindow)
         {
-            Window _prevWindow = null;
+            Window window = null;
             if (iWindow != null)
             {
                 switch (iWindow)
                 {
                     case FileSaveMainWindow saveMainWindow:
-                        _prevWindow = saveMainWindow;
+                        window = saveMainWindow;
                         break;
                     case FileLoadMainWindow loadMainWindow:
-                        _prevWindow = loadMainWindow;
+                        window = loadMainWindow;
                         break;
                     case FileOperationMainWindow operationMainWindow:
-                        _prevWindow = operationMainWindow;
+                        window = operationMainWindow;
                         break;
                     case Views.FilePathSelectMainWindow filePathSelectMainWindow:
-                        _prevWindow = filePathSelectMainWindow;
+                        window = filePathSelectMainWindow;
                         break;
                     default:
                         break;
                 }
             }
-            return _prevWindow;
+            return window;
         }
 
         /// <summary>
@@ -712,20 +712,20 @@ namespace LandaNia
         /// <param name="isCoarseOn">通常どうりの処理か</param>
         public void NotifyKey(int keyCode, bool isCoarseOn)
         {
-            EnumManager.KeyCode _keyCode;
+            EnumManager.KeyCode pKeyCode;
             // Front-panel keys are first mapped to PK key codes. A value that does not map is
             // treated in the else branch as a KeyCode directly.
-            if(EnumManager.TryConvertFrontKeyToPKey(keyCode, out _keyCode))
+            if(EnumManager.TryConvertFrontKeyToPKey(keyCode, out pKeyCode))
             {
-                var virtualKeyCode = EnumManager.GetVirtualKeyCodeFromKeyCode(_keyCode);
-                var msg = WinApiHelper.GetMsg(_keyCode);
+                var virtualKeyCode = EnumManager.GetVirtualKeyCodeFromKeyCode(pKeyCode);
+                var msg = WinApiHelper.GetMsg(pKeyCode);
                 // Keys go to the window that DialogHelper tracks as current, which may be a
                 // message box or a child window rather than the main dialog.
                 var handle = DialogHelper.CurrentWindowHandle;
                 WinApiHelper.SendMessage(handle, msg, virtualKeyCode, 0);
                 // Enter gets a key-up sent right after key-down, so a control waiting for key-up
                 // still completes the press.
-                if(msg == Core.Constants.ConstApi.WM_KEYDOWN && _keyCode == EnumManager.KeyCode.PK_ENTER)
+                if(msg == Core.Constants.ConstApi.WM_KEYDOWN && pKeyCode == EnumManager.KeyCode.PK_ENTER)
                 {
                     WinApiHelper.SendMessage(handle, Core.Constants.ConstApi.WM_KEYUP, virtualKeyCode, 0);
                 }
@@ -1700,10 +1700,10 @@ namespace LandaNia
         {
             // Falls back to FILE_ALL when no dialog answers.
             EnumManager.FileType fileType = EnumManager.FileType.FILE_ALL;
-            int fileTypeInT = GetFileType((int)fileDialogType);
-            if (Enum.IsDefined(typeof(EnumManager.FileType), fileTypeInT))
+            int fileTypeInt = GetFileType((int)fileDialogType);
+            if (Enum.IsDefined(typeof(EnumManager.FileType), fileTypeInt))
             {
-                fileType = (EnumManager.FileType)Enum.ToObject(typeof(EnumManager.FileType), fileTypeInT);
+                fileType = (EnumManager.FileType)Enum.ToObject(typeof(EnumManager.FileType), fileTypeInt);
             }
             return fileType;
         }
@@ -1829,15 +1829,15 @@ namespace LandaNia
         /// <param name="stop">プレビュー画面上の表示向け終了波長値</param>
         public void SetMeasArea(int measArea, double start, double stop)
         {
-            MeasInfo measInfo = new MeasInfo()
+            // The range is stored before it is pushed out, so trace data set later uses the same
+            // values as the open dialogs.
+            _measInfo = new MeasInfo()
             {
                 MeasArea = measArea,
                 Start = start,
                 Stop = stop,
             };
-            // The range is stored before it is pushed out, so trace data set later uses the same
-            // values as the open dialogs.
-            _measInfo = measInfo;
+
             // Requires CreateFileDialog first, because the path-select window is created there.
             _pathSelectedWindow.SetMeasArea(_measInfo);
             foreach (Core.Interfaces.DialogInterfaces.IFileDialogCommonMainView dialog in _dialogDic.Values)
@@ -2622,7 +2622,7 @@ namespace LandaNia
             // A colour mode that is not defined in ColorMode skips decoding completely.
             if (Enum.IsDefined(typeof(EnumManager.ColorMode), colorMode))
             {
-                EnumManager.ColorMode _colorMode = (EnumManager.ColorMode)Enum.ToObject(typeof(EnumManager.ColorMode), colorMode);
+                EnumManager.ColorMode targetColorMode = (EnumManager.ColorMode)Enum.ToObject(typeof(EnumManager.ColorMode), colorMode);
                 // The bytes are copied into managed memory first, because the native buffer
                 // belongs to the caller. The length must match that buffer exactly.
                 byte[] graphicsBytes = new byte[length];
@@ -2633,7 +2633,7 @@ namespace LandaNia
                     // it is in use. The stream is disposed right after the call below, so the save
                     // view model must use the image before this method returns.
                     Bitmap graphics = new Bitmap(ms);
-                    SetGraphicsData(_colorMode, graphics);
+                    SetGraphicsData(targetColorMode, graphics);
                 }
             }
         }
@@ -2652,8 +2652,8 @@ namespace LandaNia
         {
             if (Enum.IsDefined(typeof(EnumManager.ColorMode), colorMode))
             {
-                EnumManager.ColorMode _colorMode = (EnumManager.ColorMode)Enum.ToObject(typeof(EnumManager.ColorMode), colorMode);
-                SetGraphicsData(_colorMode, graphics);
+                EnumManager.ColorMode targetColorMode = (EnumManager.ColorMode)Enum.ToObject(typeof(EnumManager.ColorMode), colorMode);
+                SetGraphicsData(targetColorMode, graphics);
             }
         }
 
@@ -2976,18 +2976,18 @@ namespace LandaNia
         /// <param name="isTargetLeft"><see cref="HorizontalAlignment.Left"/>に合わせるならtrue、<see cref="HorizontalAlignment.Right"/>に合わせるならfalse。</param>
         internal static void SetMenuDropAlignment(bool isTargetLeft = true)
         {
-            var aligment = SystemParameters.MenuDropAlignment;
+            var alignment = SystemParameters.MenuDropAlignment;
             // MenuDropAlignment is a bool, so it is compared straight against isTargetLeft. Equal
             // values mean the process-wide setting is flipped by the next line; any other value
             // leaves it unchanged.
-            if(aligment == isTargetLeft)
+            if(alignment == isTargetLeft)
             {
                 // Writes the private static field behind SystemParameters.MenuDropAlignment
                 // through reflection, since the public property has no setter. It flips the
                 // current value, so it runs only when the current value equals isTargetLeft. With
                 // the default true, a system set to true is flipped to false and a system already
                 // at false is left alone.
-                typeof(SystemParameters).GetField("_menuDropAlignment", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, !aligment);
+                typeof(SystemParameters).GetField("_menuDropAlignment", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, !alignment);
             }
         }
 

@@ -100,12 +100,12 @@ namespace LandaNia.ViewModels
         /// <summary>
         /// サムネイル情報表示の高さ
         /// </summary>
-        public virtual double ThumbnailInfoHeight { get; } = 103.0D;
+        public virtual double ThumbnailInfoHeight { get; } = THUMBNAILINFO_HEIGHT;
 
         /// <summary>
         /// サムネイル情報表示の幅
         /// </summary>
-        public virtual double ThumbnailInfoWidth { get; } = 300.0D;
+        public virtual double ThumbnailInfoWidth { get; } = THUMBNAILINFO_WIDTH;
 
         #region IFileDialogCommonViewModel interface implements
 
@@ -540,11 +540,7 @@ namespace LandaNia.ViewModels
         {
             get
             {
-                var ret = false;
-
-                ret = _fileListCursorItem != null && _fileListCursorItem.IsOsaTraceFile;
-
-                return ret;
+                return _fileListCursorItem != null && _fileListCursorItem.IsOsaTraceFile;
             }
         }
 
@@ -696,9 +692,9 @@ namespace LandaNia.ViewModels
                 });
 
             BindPathBorderCommand = new DelegateCommand<System.Windows.Controls.Border>(
-                (bor) =>
+                (border) =>
                 {
-                    _pathBorder = bor;
+                    _pathBorder = border;
                 });
 
             BindPathStackPanelCommand = new DelegateCommand<StackPanel>(
@@ -785,7 +781,7 @@ namespace LandaNia.ViewModels
 
             // A new collection is assigned instead of being filled in place, so the change has to
             // be raised by hand.
-            this.FileListDisplayItems = new ObservableCollection<FileItemModel>(GetAppiedFilterAndSortList(filter, sortType));
+            this.FileListDisplayItems = new ObservableCollection<FileItemModel>(GetAppliedFilterAndSortList(filter, sortType));
 
             RaisePropertyChanged("FileListDisplayItems");
 
@@ -879,7 +875,7 @@ namespace LandaNia.ViewModels
                 item.InitFileListData(this.isLogCsvFile);
             }
 
-            this.FileListDisplayItems = new ObservableCollection<FileItemModel>(GetAppiedFilterAndSortList(_selectedFilter, _selectedSortType));
+            this.FileListDisplayItems = new ObservableCollection<FileItemModel>(GetAppliedFilterAndSortList(_selectedFilter, _selectedSortType));
 
             RaisePropertyChanged(nameof(FileListDisplayItems));
 
@@ -945,7 +941,7 @@ namespace LandaNia.ViewModels
         /// <param name="filter">フィルタ</param>
         /// <param name="sortType">ソート</param>
         /// <returns>フィルタ、ソート適用済ファイルリスト</returns>
-        protected IEnumerable<FileItemModel> GetAppiedFilterAndSortList(IDropDownButtonItem filter, IDropDownButtonItem sortType)
+        protected IEnumerable<FileItemModel> GetAppliedFilterAndSortList(IDropDownButtonItem filter, IDropDownButtonItem sortType)
         {
             var fileType = EnumManager.FileType.FILE_ALL;
 
@@ -1764,15 +1760,12 @@ namespace LandaNia.ViewModels
                 _plotModel.Annotations.Add(xRightText);
                 _plotModel.Annotations.Add(xMiddleText);
 
-                double[] thIntervalCheckData = traceData.GetTraceDataY(traceData.YScaleType);
-                var marginData = TraceHelper.DecimateTraceData(thIntervalCheckData, 800);
+                var marginData = TraceHelper.DecimateTraceData(traceData.GetTraceDataY(traceData.YScaleType), 800);
+
 
                 lineSeries.ItemsSource = marginData;
                 
             }
-
-            var refLevel = traceData.RefLevel;
-            var yDiv = traceData.YDiv;
 
             var yAxisValues = traceData.GetVerDisplayValues();
 
@@ -1823,11 +1816,11 @@ namespace LandaNia.ViewModels
                 {
                     if (traceData.YScaleType == (int)EnumCcMiddlewareFileSaveLoadParameter.YScaleType.db)
                     {
-                        text = labelValues[i].ToString("f" + string.Format("{0}", digit));
+                        text = labelValues[i].ToString("f" + digit);
                     }
                     else
                     {
-                        text = (Math.Truncate(labelValues[i] * radix) / radix).ToString("f" + string.Format("{0}", digit));
+                        text = (Math.Truncate(labelValues[i] * radix) / radix).ToString("f" + digit);
                     }
                 }
 
@@ -1841,7 +1834,7 @@ namespace LandaNia.ViewModels
                 var values = traceData.GetVerDisplayValues(yAxis.ActualMaximum, yAxis.ActualMinimum);
                 for (var i = 0; i < 6; ++i)
                 {
-                    yTexts[i].Text = (Math.Truncate(values[i] * radix) / radix).ToString("f" + string.Format("{0}", digit));
+                    yTexts[i].Text = (Math.Truncate(values[i] * radix) / radix).ToString("f" + digit);
                 }
             };
 
@@ -1854,16 +1847,16 @@ namespace LandaNia.ViewModels
             {
                 // The REF label sits at 50.5 for the datalog-scale type and at 20 for the datalog
                 // type. Its black background covers the grid behind it.
-                var _x = traceData.YScaleType == (int)EnumCcMiddlewareFileSaveLoadParameter.YScaleType.dbDatalogscale ? 50.5 : 20.0;
-                var reflevelTitleDatalog = CustomTextAnnotation.CreateCustomTextAnnotation(0, 0.2, 30.0, _x,
+                var refLevelTitleX = traceData.YScaleType == (int)EnumCcMiddlewareFileSaveLoadParameter.YScaleType.dbDatalogscale ? 50.5 : 20.0;
+                var reflevelTitleDatalog = CustomTextAnnotation.CreateCustomTextAnnotation(0, 0.2, 30.0, refLevelTitleX,
                                                                                "REF",
                                                                                 14);
                 reflevelTitleDatalog.Background = OxyColors.Black;
-                reflevelTitleDatalog.TextColor = OxyColor.FromRgb((byte)230, (byte)230, (byte)230);
+                reflevelTitleDatalog.TextColor = OxyColor.FromRgb(230, 230, 230);
                 _plotModel.Annotations.Add(reflevelTitleDatalog);
             }
 
-            var reflevelUnit = CustomTextAnnotation.CreateCustomTextAnnotation(0, 0.235, (double)-5.0, (double)50.5,
+            var reflevelUnit = CustomTextAnnotation.CreateCustomTextAnnotation(0, 0.235, -5.0, 50.5,
                                                                                traceData.GetRefLevelUnit(),
                                                                                 traceData.GetRefLevelUnitFontSize());
             _plotModel.Annotations.Add(reflevelUnit);
@@ -1876,7 +1869,7 @@ namespace LandaNia.ViewModels
             }
             else
             {
-                lineSeries.Color = OxyColor.FromRgb((byte)0, (byte)255, (byte)255);
+                lineSeries.Color = OxyColor.FromRgb(0, 255, 255);
             }
 
             _plotModel.Series.Add(lineSeries);
@@ -1925,24 +1918,22 @@ namespace LandaNia.ViewModels
             if (_fileListBox == null) return;
             // The container is null when the item is virtualized away. The info panel is then
             // hidden.
-            var _listBoxItem = _fileListBox.ItemContainerGenerator.ContainerFromItem(fileItemModel) as ListBoxItem;
+            var listBoxItem = _fileListBox.ItemContainerGenerator.ContainerFromItem(fileItemModel) as ListBoxItem;
 
-            if (_listBoxItem != null)
+            if (listBoxItem != null)
             {
                 // プレビューに対する相対位置調整用
                 var scale = Control.Helpers.UIHelper.GetVisualScale(_fileListBox);
-                Point lpRelativeCandidate = new Point();
-                Point pRelativeCandidate = new Point();
-                lpRelativeCandidate = _fileListBox.PointToScreen(new Point(0, 0));
-                pRelativeCandidate = _listBoxItem.PointToScreen(new Point(0, 0));
+                Point lpRelativeCandidate = _fileListBox.PointToScreen(new Point(0, 0));
+                Point pRelativeCandidate = listBoxItem.PointToScreen(new Point(0, 0));
 
                 // ListBoxの右下 Y座標
                 var lpBottom = _fileListBox.ActualHeight + (lpRelativeCandidate.Y / scale);
                 var lpRight = _fileListBox.ActualWidth + (lpRelativeCandidate.X / scale);
                 var lpRelativeTop = lpRelativeCandidate.Y / scale;
                 var lpRelativeLeft = lpRelativeCandidate.X / scale;
-                var pItemHeight = _listBoxItem.ActualHeight;
-                var pItemWidth = _listBoxItem.ActualWidth;
+                var pItemHeight = listBoxItem.ActualHeight;
+                var pItemWidth = listBoxItem.ActualWidth;
 
                 // The info panel is hidden when the item lies fully outside the list box bounds.
                 // Partly visible items still show it.
@@ -2020,8 +2011,8 @@ namespace LandaNia.ViewModels
                 var sp = AttachedPropertyHelper.GetScrollViewer(_fileListBox) as ScrollViewer; 
                 if (sp != null)
                 {
-                    var maxLength = sp.ScrollableHeight;
                     if (FileListDisplayItems != null)
+
                     {
                         var viewTypeValue = EnumManager.GetViewType(_selectedViewType.Text);
                         var offsetCandidate = 0.0;
@@ -2174,10 +2165,10 @@ namespace LandaNia.ViewModels
             {
                 _fileListBox.Dispatcher.Invoke(() =>
                 {
-                    ListBoxItem ctt = (ListBoxItem)_fileListBox.ItemContainerGenerator.ContainerFromIndex(index);
+                    ListBoxItem itemContainer = (ListBoxItem)_fileListBox.ItemContainerGenerator.ContainerFromIndex(index);
 
                     // データが存在していた場合
-                    if (ctt != null)
+                    if (itemContainer != null)
                     {
                         // スクロールバーの位置を見て表示位置を調整
                         if (_selectedViewType.Text == EnumManager.GetViewTypeString(EnumManager.ViewType.VIEW_THUMBNAIL))
@@ -2190,10 +2181,10 @@ namespace LandaNia.ViewModels
                                 {
                                     var scrollViewerHeight = sp.ActualHeight;
                                     var scrollOffSet = sp.VerticalOffset;
-                                    var itemOffSet = ctt.TranslatePoint(new Point(0, 0), _fileListBox).Y;
+                                    var itemOffSet = itemContainer.TranslatePoint(new Point(0, 0), _fileListBox).Y;
 
                                     //表示に欠けが出るのを補正する為、0.5の微調整を実施
-                                    if (((itemOffSet + ctt.ActualHeight - 0.5) > scrollViewerHeight) || (itemOffSet < 0))
+                                    if (((itemOffSet + itemContainer.ActualHeight - 0.5) > scrollViewerHeight) || (itemOffSet < 0))
                                     {
                                         if (backupIndex > index)
                                         {
@@ -2420,7 +2411,7 @@ namespace LandaNia.ViewModels
                             if (firstLevel is FrameworkElement firstLevelRow && lastLevel is FrameworkElement && childrenCount > 0)
                             {
                                 _pathStackPanel.Children.RemoveAt(0);
-                                stackPanelWidthCandidate -= (firstLevelRow).ActualWidth;
+                                stackPanelWidthCandidate -= firstLevelRow.ActualWidth;
 
                                 // for条件が動かなくならないように念の為
                                 childrenCount -= 1;
@@ -2471,21 +2462,21 @@ namespace LandaNia.ViewModels
                     {
                         // 大文字小文字区別は行われる前提
                         // stringで記録装置が分かる
-                        var path2 = new StringBuilder(tagString);
+                        var pathBuilder = new StringBuilder(tagString);
 
                         //置き換え対象は内部記録装置
                         if (tagString.StartsWith(STRING_INTERNAL))
                         {
                             // Only the leading INT is replaced, because the search range is
                             // limited to the label's length.
-                            path2.Replace(STRING_INTERNAL, APIManager.FirmwareInternalRoot, 0, STRING_INTERNAL.Length);
+                            pathBuilder.Replace(STRING_INTERNAL, APIManager.FirmwareInternalRoot, 0, STRING_INTERNAL.Length);
                         }
                         //置き換え対象は外部記録装置
                         else if (tagString.StartsWith(STRING_EXTERNAL))
                         {
-                            path2.Replace(STRING_EXTERNAL, _firmwareExtPath, 0, _firmwareExtPath.Length);
+                            pathBuilder.Replace(STRING_EXTERNAL, _firmwareExtPath, 0, _firmwareExtPath.Length);
                         }
-                        tagString = path2.ToString();
+                        tagString = pathBuilder.ToString();
                     }
                     pathString = tagString;
                 }
@@ -2544,37 +2535,37 @@ namespace LandaNia.ViewModels
         {
             UpdateSelectedItemInfo();
 
-            UIElementCollection Items = null;
+            UIElementCollection items = null;
 
 
             if (EnumManager.GetViewType(_selectedViewType.Text) == EnumManager.ViewType.VIEW_THUMBNAIL)
             {
                 if(_thumbnailPanel != null)
                 {
-                    Items = _thumbnailPanel.Children;
+                    items = _thumbnailPanel.Children;
                 }
             }
             else
             {
                 if (_listPanel != null)
                 {
-                    Items = _listPanel.Children;
+                    items = _listPanel.Children;
                 }
             }
 
-            if (Items == null)
+            if (items == null)
             {
                 // With no panel bound for the current view, nothing counts as displayed.
                 _displayItem.Clear();
                 return;
             }
 
-            var obtain = Items.OfType<ListBoxItem>().Select(s => s.Content).OfType<FileItemModel>();
+            var realizedItems = items.OfType<ListBoxItem>().Select(s => s.Content).OfType<FileItemModel>();
 
             // This is the symmetric difference between the items now realized on screen and those
             // remembered as displayed. Only items that just appeared or just disappeared are
             // visited.
-            foreach (var item in obtain.Union(_displayItem).Except(obtain.Intersect(_displayItem)).ToList())
+            foreach (var item in realizedItems.Union(_displayItem).Except(realizedItems.Intersect(_displayItem)).ToList())
             {
                 if (_displayItem.Contains(item))
                 {
@@ -2585,7 +2576,7 @@ namespace LandaNia.ViewModels
                 }
                 else
                 {
-                    if (obtain.Contains(item))
+                    if (realizedItems.Contains(item))
                     {
                         // Directories never get a thumbnail. Files only get one in thumbnail view,
                         // and only when their plot still needs initializing.

@@ -259,7 +259,7 @@ namespace LandaNia.ViewModels.FileOperationDialogViewModels
                         }
 
                         //Close ProgressDialog
-                        ((Window)progressDialog).Close();
+                        progressDialog.Close();
 
                         // In single-selection mode the deleted item is the one shown, so an image
                         // preview of it is cleared; this reads _fileListSelectedItem and assumes

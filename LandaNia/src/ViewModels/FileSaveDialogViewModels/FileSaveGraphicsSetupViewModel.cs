@@ -97,7 +97,7 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
                 {
                     if (FormatSelection[i] == true)
                     {
-                        format = (int)i;
+                        format = i;
                     }
                 }
                 return format;

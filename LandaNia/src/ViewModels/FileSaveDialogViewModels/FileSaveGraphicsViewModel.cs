@@ -75,7 +75,7 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
                 {
                     if(_graphicsSelection[i] == true)
                     {
-                        index = (int)i;
+                        index = i;
                     }
                 }
 
@@ -129,7 +129,7 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
                 }
 
                 // ビットマップイメージ化
-                BitmapImage image = FileOperationHelper.CreateBitmapImage((System.Drawing.Bitmap)graphics);
+                BitmapImage image = FileOperationHelper.CreateBitmapImage(graphics);
                 // リストに登録
                 GraphicsSources[colorMode] = image;
 
