@@ -1,6 +1,5 @@
 #region using
 
-using GraphCommon = Control;
 using System;
 using System.IO;
 using System.Windows;
@@ -68,13 +67,13 @@ namespace LandaNia.Models
         public bool IsAlreadyInit { get; set; } = false;
         public bool IsAlreadyInitThumbnail { get; set; } = false;
 
-        #region Dara file info
+        #region Data file info
         public string[] DataFileInfos { get; private set; }
         #endregion
 
         #region Private Fields
         private bool _isSelected;
-        private List<object> _thumnailTraceData;
+        private List<object> _thumbnailTraceData;
         private bool _isNowInitThumbnail;
         private const string DIR_LABEL = "";
         #endregion // Private Fields
@@ -209,8 +208,8 @@ namespace LandaNia.Models
             bool ret = false;
             // A returned value of -1 means "not this kind". Any other value is accepted, and the
             // label is taken from the same call.
-            var label = OsaUtility.CheckTraceFile(filePath, out var isTraceFile);
-            if (isTraceFile != -1)
+            var label = OsaUtility.CheckTraceFile(filePath, out var fileType);
+            if (fileType != -1)
             {
                 this.IsOsaTraceFile = true;
                 Label = label;
@@ -222,8 +221,8 @@ namespace LandaNia.Models
         private bool CheckAllTraceFile(string filePath)
         {
             bool ret = false;
-            var label = OsaUtility.CheckAllTraceFile(filePath, out var isTraceFile);
-            if (isTraceFile != -1)
+            var label = OsaUtility.CheckAllTraceFile(filePath, out var fileType);
+            if (fileType != -1)
             {
                 Label = label;
                 this.IsOsaAllTraceFile = true;
@@ -235,8 +234,8 @@ namespace LandaNia.Models
         private bool CheckSettingFile(string filePath)
         {
             bool ret = false;
-            OsaUtility.CheckSettingFile(filePath, out var isTraceFile);
-            if (isTraceFile != -1)
+            OsaUtility.CheckSettingFile(filePath, out var fileType);
+            if (fileType != -1)
             {
                 this.IsOsaSettingFile = true;
                 ret = true;
@@ -247,8 +246,8 @@ namespace LandaNia.Models
         private bool CheckDataFile(string filePath)
         {
             bool ret = false;
-            OsaUtility.CheckDataFile(filePath, out var isTraceFile);
-            if (isTraceFile != -1)
+            OsaUtility.CheckDataFile(filePath, out var fileType);
+            if (fileType != -1)
             {
                 this.IsOsaDataFile = true;
                 // IsOsaDataFile is set before InitDataFile, which relies on it to drop the first
@@ -262,8 +261,8 @@ namespace LandaNia.Models
         private bool CheckProgramFile(string filePath)
         {
             bool ret = false;
-            var label = OsaUtility.CheckProgramFile(filePath, out var isTraceFile);
-            if (isTraceFile != -1)
+            var label = OsaUtility.CheckProgramFile(filePath, out var fileType);
+            if (fileType != -1)
             {
                 this.IsOsaProgramFile = true;
                 Label = label;
@@ -275,8 +274,8 @@ namespace LandaNia.Models
         private bool CheckLoggingFile(string filePath)
         {
             bool ret = false;
-            var label = OsaUtility.CheckLoggingFile(filePath, out var isTraceFile);
-            if (isTraceFile != -1)
+            var label = OsaUtility.CheckLoggingFile(filePath, out var fileType);
+            if (fileType != -1)
             {
                 this.IsOsaLoggingFile = true;
                 Label = label;
@@ -310,7 +309,7 @@ namespace LandaNia.Models
                                 this.Span = traceModel.GetSpanStr();
                                 this.RefLevel = traceModel.GetRefLevelStr();
                                 this.Resolution = traceModel.GetResolutionStr();
-                                this.SamplingPoint = traceModel.SmplStr;
+                                this.SamplingPoint = traceModel.SamplingPointsStr;
                                 this.Sens = traceModel.GetSensStr();
                                 var values = traceModel.GetVerDisplayValues();
                                 // The display values are taken as ordered top to bottom, so the
@@ -322,7 +321,7 @@ namespace LandaNia.Models
                                 {
                                     // The trace is thinned to 800 points so that small previews
                                     // stay cheap to draw.
-                                    this._thumnailTraceData = LandaNia.Core.Helpers.TraceHelper.DecimateTraceData(traceModel.GetTraceDataY(traceModel.YScaleType), 800);
+                                    this._thumbnailTraceData = LandaNia.Core.Helpers.TraceHelper.DecimateTraceData(traceModel.GetTraceDataY(traceModel.YScaleType), 800);
                                     this.IsOsaTraceFile = true;
                                 }
                             }
@@ -436,10 +435,10 @@ namespace LandaNia.Models
             };
             var lineSer = new LineSeries()
             {
-                ItemsSource = this._thumnailTraceData,
+                ItemsSource = this._thumbnailTraceData,
                 FontSize = 0
             };
-            if (GraphCommon.ThemeManager.GetTheme() == GraphCommon.EnumManager.Themes.THEMES_WHITE)
+            if (Control.ThemeManager.GetTheme() == Control.EnumManager.Themes.THEMES_WHITE)
             {
                 lineSer.Color = OxyColors.White;
             }
@@ -455,14 +454,13 @@ namespace LandaNia.Models
 
         public static string CreateFolderSvgIcon()
         {
-            var svgIconResource = $"pack://application:,,,/LandaNia;component/src/Resources/Icons/Svgs/Folder.Xaml";
-            return svgIconResource;
+            return "pack://application:,,,/LandaNia;component/src/Resources/Icons/Svgs/Folder.Xaml";
         }
 
         public static string CreateFileSvgIcon(string extension)
         {
-            var svgIconResource = EnumManager.GetOSAFileSvgIconFromExtension(extension);
-            return svgIconResource;
+            return EnumManager.GetOSAFileSvgIconFromExtension(extension);
+
         }
 
         /// <summary>

@@ -26,8 +26,8 @@ namespace LandaNia.Models
                 // the previous name, or null.
                 if (Enum.IsDefined(typeof(EnumManager.TraceName), _trace))
                 {
-                    EnumManager.TraceName tmp = (EnumManager.TraceName)Enum.ToObject(typeof(EnumManager.TraceName), _trace);
-                    TraceName = EnumManager.GetTraceNameString(tmp);
+                    EnumManager.TraceName traceName = (EnumManager.TraceName)Enum.ToObject(typeof(EnumManager.TraceName), _trace);
+                    TraceName = EnumManager.GetTraceNameString(traceName);
                 }
             }
         }
@@ -55,16 +55,16 @@ namespace LandaNia.Models
                 SolidColorBrush ret = new SolidColorBrush(Colors.Transparent);
                 if (Enum.IsDefined(typeof(EnumManager.TraceName), this.Trace))
                 {
-                    EnumManager.TraceName tmp = (EnumManager.TraceName)Enum.ToObject(typeof(EnumManager.TraceName), this.Trace);
+                    EnumManager.TraceName traceName = (EnumManager.TraceName)Enum.ToObject(typeof(EnumManager.TraceName), this.Trace);
 
                     // The light theme uses the black-and-white palette so the trace stays visible.
                     if (Control.ThemeManager.GetTheme() == EnumManager.Themes.LIGHT)
                     {
-                        ret = EnumManager.GetBWTraceColorRGB(tmp);
+                        ret = EnumManager.GetBWTraceColorRGB(traceName);
                     }
                     else
                     {
-                        ret = EnumManager.GetTraceColorRGB(tmp);
+                        ret = EnumManager.GetTraceColorRGB(traceName);
                     }
                 }
                 return ret;
@@ -141,7 +141,7 @@ namespace LandaNia.Models
             }
 
             // Create the plotter
-            PlotModel myModel = new PlotModel()
+            PlotModel plotModel = new PlotModel()
             {
                 PlotMargins = new OxyThickness(7, 7, 7, 7),
                 Padding = new OxyThickness(0, 0, 0, 0),
@@ -196,11 +196,11 @@ namespace LandaNia.Models
                     Color = OxyColor.FromRgb(r, g, b),
                     FontSize = 0,
                 };
-                myModel.Series.Add(line);
+                plotModel.Series.Add(line);
             }
-            myModel.Axes.Add(yAxis);
-            myModel.Axes.Add(xAxis);
-            this.PlotModel = myModel;
+            plotModel.Axes.Add(yAxis);
+            plotModel.Axes.Add(xAxis);
+            this.PlotModel = plotModel;
             this.PlotModel?.InvalidatePlot(true);
         }
     }

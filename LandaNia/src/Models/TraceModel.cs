@@ -140,38 +140,38 @@ namespace LandaNia.Models
 
             if (YScaleType == (int)YAxisScaleType.SCALE_LIN)
             {
-                string unit_range = "";
+                string unitRange = "";
                 switch (this._levelUnitLin)
                 {
                     case LevelUnitLin.mW:
-                        unit_range = " mW";
+                        unitRange = " mW";
                         break;
                     case LevelUnitLin.uW:
-                        unit_range = " μW";
+                        unitRange = " μW";
                         break;
                     case LevelUnitLin.nW:
-                        unit_range = " nW";
+                        unitRange = " nW";
                         break;
                     case LevelUnitLin.pW:
-                        unit_range = " pW";
+                        unitRange = " pW";
                         break;
                     case LevelUnitLin.None:
                     default:
-                        unit_range = "";
+                        unitRange = "";
                         break;
                 }
 
                 if (YUnit == (int)YScaleLevelUnit.POWER_W)
                 {
-                    return unit_range;
+                    return unitRange;
                 }
                 else if (Unit == (int)XUnit.WL)
                 {
-                    return unit_range + "/nm";
+                    return unitRange + "/nm";
                 }
                 else
                 {
-                    return unit_range + "/THz";
+                    return unitRange + "/THz";
                 }
             }
             else if (YScaleType == (int)YAxisScaleType.SCALE_LOG)
@@ -302,7 +302,7 @@ namespace LandaNia.Models
             return "";
         }
 
-        public string SmplStr
+        public string SamplingPointsStr
         {
             get
             {
@@ -464,15 +464,16 @@ namespace LandaNia.Models
                     Span = startFreq - stopFreq;
                     Center = stopFreq + (Span / 2);
 
-                    // These names say WL, but the values are the window limits in THz. The bounds
-                    // are swapped because the start wavelength maps to the upper frequency.
-                    double startWL = OsaUtility.NmToTHz(measInfo.Start, XUnit.FREQ, AirType.VACUUM);
-                    double stopWL = OsaUtility.NmToTHz(measInfo.Stop, XUnit.FREQ, AirType.VACUUM);
+                    // The window limits in THz. The bounds are swapped because the start
+                    // wavelength maps to the upper frequency.
+
+                    double windowStart = OsaUtility.NmToTHz(measInfo.Start, XUnit.FREQ, AirType.VACUUM);
+                    double windowStop = OsaUtility.NmToTHz(measInfo.Stop, XUnit.FREQ, AirType.VACUUM);
 
                     for (int i = 0; i < points; i++)
                     {
                         xData[i] = obj.GetPointtoFreq(i);
-                        if (xData[i] < stopWL || startWL < xData[i])
+                        if (xData[i] < windowStop || windowStart < xData[i])
                         {
                             yData[i] = 0;
                         }
@@ -497,13 +498,13 @@ namespace LandaNia.Models
                     double startWNum = OsaUtility.NmToWNum(obj.GetStart(), XUnit.WNUM, AirType.VACUUM);
                     Span = startWNum - stopWNum;
                     Center = stopWNum + (Span / 2);
-                    double startWL = OsaUtility.NmToWNum(measInfo.Start, XUnit.WNUM, AirType.VACUUM);
-                    double stopWL = OsaUtility.NmToWNum(measInfo.Stop, XUnit.WNUM, AirType.VACUUM);
+                    double windowStart = OsaUtility.NmToWNum(measInfo.Start, XUnit.WNUM, AirType.VACUUM);
+                    double windowStop = OsaUtility.NmToWNum(measInfo.Stop, XUnit.WNUM, AirType.VACUUM);
 
                     for (int i = 0; i < points; i++)
                     {
                         xData[i] = obj.GetPointtoWnum(i);
-                        if (xData[i] < stopWL || startWL < xData[i])
+                        if (xData[i] < windowStop || windowStart < xData[i])
                         {
                             yData[i] = 0;
                         }
@@ -530,79 +531,79 @@ namespace LandaNia.Models
 
         public double[] GetVerDisplayValues(double? max = null, double? min = null)
         {
-            int div_num = 6;
-            int div_max = 10;
+            int divNum = 6;
+            int divMax = 10;
 
-            double max_val;
-            double min_val;
+            double maxVal;
+            double minVal;
             if (max != null && min != null)
             {
                 // An explicit range is used only when both limits are given; a single limit is
                 // ignored.
-                max_val = max ?? default;
-                min_val = min ?? default;
+                maxVal = max.Value;
+                minVal = min.Value;
             }
             else if (YScaleType == (int)YAxisScaleType.SCALE_LOG)
             {
-                div_max = YDivCount;
+                divMax = YDivCount;
                 // An 8-division log scale gets 5 labels and a 12-division one gets 7; every other
                 // count keeps 6.
-                if (div_max == 8)
+                if (divMax == 8)
                 {
-                    div_num = 5;
+                    divNum = 5;
                 }
-                else if (div_max == 12)
+                else if (divMax == 12)
                 {
-                    div_num = 7;
+                    divNum = 7;
                 }
 
                 // RefPosition counts divisions from the bottom. For example, with ref -10, scale
                 // 10 dB, 10 divisions and position 8, the range is 10 to -90.
-                max_val = RefLevel + LogScale * (div_max - RefPosition);
-                min_val = RefLevel - LogScale * RefPosition;
+                maxVal = RefLevel + LogScale * (divMax - RefPosition);
+                minVal = RefLevel - LogScale * RefPosition;
             }
             else if (YScaleType == (int)YAxisScaleType.SCALE_LIN)
             {
-                max_val = ConvertLevelUnitFromDeca(OsaUtility.LinConv(RefLevel), this._levelUnitLin);
-                min_val = ConvertLevelUnitFromDeca(LinBaseLevel, this._levelUnitLin);
+                maxVal = ConvertLevelUnitFromDeca(OsaUtility.LinConv(RefLevel), this._levelUnitLin);
+                minVal = ConvertLevelUnitFromDeca(LinBaseLevel, this._levelUnitLin);
             }
             else if (YScaleType == (int)YAxisScaleType.SUBSCALE_LIN)
             {
-                max_val = SubLin * (div_num - 1) * 2 + SubLinMin;
-                min_val = SubLinMin;
+                maxVal = SubLin * (divNum - 1) * 2 + SubLinMin;
+                minVal = SubLinMin;
             }
             else if (YScaleType == (int)YAxisScaleType.SUBSCALE_PERCENT)
             {
-                max_val = SubPercent * (div_num - 1) * 2 + SubPercentMin;
-                min_val = SubPercentMin;
+                maxVal = SubPercent * (divNum - 1) * 2 + SubPercentMin;
+                minVal = SubPercentMin;
             }
             else if (YScaleType == (int)YAxisScaleType.SUBSCALE_LOG)
             {
-                max_val = SubLogOffset + SubLog * (div_max - SubRefPosition);
-                min_val = SubLogOffset - SubLog * SubRefPosition;
+                maxVal = SubLogOffset + SubLog * (divMax - SubRefPosition);
+                minVal = SubLogOffset - SubLog * SubRefPosition;
             }
             else if (YScaleType == (int)YAxisScaleType.SUBSCALE_KM)
             {
-                max_val = SubKmOffset + SubKm * (div_max - SubRefPosition);
-                min_val = SubKmOffset - SubKm * SubRefPosition;
+                maxVal = SubKmOffset + SubKm * (divMax - SubRefPosition);
+                minVal = SubKmOffset - SubKm * SubRefPosition;
             }
             else
             {
-                max_val = 0;
-                min_val = 0;
+                maxVal = 0;
+                minVal = 0;
             }
 
-            double[] disp_values = new double[div_num];
+            double[] dispValues = new double[divNum];
             // Labels fall on every second division. For example, a range of 100 over 10 divisions
             // gives a step of 20, so 6 labels cover the full range from max to min.
-            double div = (max_val - min_val) / div_max * 2;
-            for (int i = 0; i < div_num; i++)
+            double div = (maxVal - minVal) / divMax * 2;
+            for (int i = 0; i < divNum; i++)
             {
-                disp_values[i] = max_val - div * i;
+                dispValues[i] = maxVal - div * i;
             }
 
 
-            return disp_values;
+            return dispValues;
         }
 
         /// <summary>

@@ -168,7 +168,7 @@ namespace LandaNia.Views
         /// <param name="parentWindow">parentWindow.</param>
         /// <param name="currentDrive">currentDrive.</param>
         /// <param name="currentDirectory">currentDirectory.</param>
-        /// <param name="selectedItems">Select files or directorys.</param>
+        /// <param name="selectedItems">Select files or directories.</param>
         /// <param name="mode">Operation mode.</param>
         /// <param name="closeAction">Call on close dialog.</param>
         public void ShowPathSelectDialog(Window parentWindow, IDropDownButtonItem currentDrive, string currentDirectory, List<Models.FileItemModel> selectedItems, EnumManager.OperationMode mode,Action closeAction)
@@ -253,7 +253,7 @@ namespace LandaNia.Views
         /// <summary>
         /// SetMeasArea.
         /// </summary>
-        /// <param name="measInfo">Measure infomation.</param>
+        /// <param name="measInfo">Measure information.</param>
         public void SetMeasArea(Models.MeasInfo measInfo)
         {
             (this.FileDialogViewModel as FilePathSelectDialogViewModel).MeasArea = measInfo;

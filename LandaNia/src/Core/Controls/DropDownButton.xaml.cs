@@ -46,7 +46,7 @@ namespace LandaNia.Core.Controls
         public static readonly DependencyProperty IsDropDownOpenProperty =
             DependencyProperty.Register("IsDropDownOpen", typeof(bool), typeof(DropDownButton), new PropertyMetadata(false));
 
-        #region Pubic Property
+        #region Public Property
 
         /// <summary>
         /// Gets or sets the width of the icon.

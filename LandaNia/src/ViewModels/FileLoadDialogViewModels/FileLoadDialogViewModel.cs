@@ -18,7 +18,7 @@ namespace LandaNia.ViewModels.FileLoadDialogViewModels
     /// </summary>
     public class FileLoadDialogViewModel : AbstractBaseDialogViewModel, IFileSaveLoadDialogViewModel
     {
-        #region Private Let Constants
+        #region Private Constants
 
         private const int THUMBNAILSTEP = 3;               // 上下移動段数
         private const int THUMBNAILDISPLAY = 6;            // 表示段数
@@ -27,7 +27,7 @@ namespace LandaNia.ViewModels.FileLoadDialogViewModels
 
         #endregion
 
-        #region private Let Objects
+        #region Private Objects
 
 
         private static readonly object _lock = new object();
@@ -43,7 +43,7 @@ namespace LandaNia.ViewModels.FileLoadDialogViewModels
 
         #endregion
 
-        #region Public Accesser
+        #region Public Accessor
 
         public IFileLoadViewModel CurrentLoadViewModel
         {
@@ -73,7 +73,7 @@ namespace LandaNia.ViewModels.FileLoadDialogViewModels
 
         #endregion
 
-        #region Constractor
+        #region Constructor
 
         public FileLoadDialogViewModel(FilerModel filerModel, FileLoadMainWindow mainWindow) : base(filerModel)
         {
@@ -258,11 +258,11 @@ namespace LandaNia.ViewModels.FileLoadDialogViewModels
                     else
                     {
                         // falseなら、新たに追加
-                        ObservableCollection<TraceInfo> convItems = new ObservableCollection<TraceInfo>(items);
+                        ObservableCollection<TraceInfo> newTraceInfos = new ObservableCollection<TraceInfo>(items);
 
-                        convItems.Add(traceInfo);
+                        newTraceInfos.Add(traceInfo);
 
-                        viewModel.LoadTraceInfos = new ObservableCollection<TraceInfo>(convItems.OrderBy(sti => sti.Trace));
+                        viewModel.LoadTraceInfos = new ObservableCollection<TraceInfo>(newTraceInfos.OrderBy(sti => sti.Trace));
                     }
                 }                        
             }
@@ -290,11 +290,11 @@ namespace LandaNia.ViewModels.FileLoadDialogViewModels
                     break;
 
                 case EnumManager.FileType.FILE_TRACE_ALL:
-                    FileLoadAllTraceViewModel allTrvw = _loadViewModelDic[key] as FileLoadAllTraceViewModel;
+                    FileLoadAllTraceViewModel allTraceViewModel = _loadViewModelDic[key] as FileLoadAllTraceViewModel;
 
-                    if (allTrvw != null)
+                    if (allTraceViewModel != null)
                     {
-                        foreach (TraceInfo ti in allTrvw.LoadTraceInfos)
+                        foreach (TraceInfo ti in allTraceViewModel.LoadTraceInfos)
                         {
                             ti.UpdatePlotModel();
                         }

@@ -382,7 +382,7 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
                     if (_saveSetupViewModelDic[type] is FileSaveDataSetupViewModel dataViewModel)
                     {
                         // Any value other than 1 means overwrite.
-                        dataViewModel.IsAdd = dataFileWriteMode == 1;
+                        dataViewModel.IsAdd = dataFileWriteMode == (int)EnumManager.DataFileWriteMode.FILE_ADD_WRITE;
                     }
                 }
             }
@@ -457,7 +457,7 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
                     if (_saveSetupViewModelDic[type] is FileSaveAllTraceSetupViewModel allTraceViewModel)
                     {
                         // Any value other than 0 selects ASCII.
-                        allTraceViewModel.IsBinary = traceFormat == 0 ? true : false;//0:BINARY 1:ASCII
+                        allTraceViewModel.IsBinary = traceFormat == 0;//0:BINARY 1:ASCII
                     }
                 }
             }
@@ -493,7 +493,7 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
                 {
                     if (_saveSetupViewModelDic[type] is FileSaveTraceSetupViewModel allTraceViewModel)
                     {
-                        allTraceViewModel.IsBinary = traceFormat == 0 ? true : false;//0:BINARY 1:ASCII
+                        allTraceViewModel.IsBinary = traceFormat == 0;//0:BINARY 1:ASCII
                     }
                 }
             }
@@ -744,7 +744,7 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
 
             // Date naming returns at once, so the file list is never scanned. The stamp is to the
             // second, e.g. first "Trace" at 14:05:09 on 3 Mar 2024 gives "Trace20240303_140509".
-            if (nameType != EnumManager.AutoName.AUTO_FILENAME_NUMBER && nameType == EnumManager.AutoName.AUTO_FILENAME_DATE)
+            if (nameType == EnumManager.AutoName.AUTO_FILENAME_DATE)
             {
                 FileName = first + DateTime.Now.ToString(AUTONAME_DATE);
                 return;
@@ -781,25 +781,25 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
         {
             // The pattern asks for the prefix, exactly four digits, one more character of any
             // kind, then letters or digits to the end, e.g. "Trace0003.csv".
-            string reglar = @"^" + first + @"[0-9]{4}.([a-z]|[A-Z]|[0-9])+$";
+            string pattern = @"^" + first + @"[0-9]{4}.([a-z]|[A-Z]|[0-9])+$";
             // The file type flags narrow the match to the chosen save type. Types not listed here
             // match on the name alone.
             switch (type)
             {
                 case EnumManager.FileType.FILE_TRACE:
-                    return (item) => Regex.IsMatch(item.FileName, reglar) && item.IsOsaTraceFile;
+                    return (item) => Regex.IsMatch(item.FileName, pattern) && item.IsOsaTraceFile;
                 case EnumManager.FileType.FILE_DATA:
-                    return (item) => Regex.IsMatch(item.FileName, reglar) && item.IsOsaDataFile;
+                    return (item) => Regex.IsMatch(item.FileName, pattern) && item.IsOsaDataFile;
                 case EnumManager.FileType.FILE_SETTING:
-                    return (item) => Regex.IsMatch(item.FileName, reglar) && item.IsOsaSettingFile;
+                    return (item) => Regex.IsMatch(item.FileName, pattern) && item.IsOsaSettingFile;
                 case EnumManager.FileType.FILE_TRACE_ALL:
-                    return (item) => Regex.IsMatch(item.FileName, reglar) && item.IsOsaAllTraceFile;
+                    return (item) => Regex.IsMatch(item.FileName, pattern) && item.IsOsaAllTraceFile;
                 case EnumManager.FileType.FILE_PROGRAM:
-                    return (item) => Regex.IsMatch(item.FileName, reglar) && item.IsOsaProgramFile;
+                    return (item) => Regex.IsMatch(item.FileName, pattern) && item.IsOsaProgramFile;
                 case EnumManager.FileType.FILE_LOGGING:
-                    return (item) => Regex.IsMatch(item.FileName, reglar) && item.IsOsaLoggingFile;
+                    return (item) => Regex.IsMatch(item.FileName, pattern) && item.IsOsaLoggingFile;
                 default:
-                    return (item) => Regex.IsMatch(item.FileName, reglar);
+                    return (item) => Regex.IsMatch(item.FileName, pattern);
             }
         }
 
@@ -943,20 +943,20 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
             _selectedAutoName = _autoNames.FirstOrDefault();
             NewFolderCommand = new DelegateCommand(() =>
             {
-                SetFileNameDialog saveSetFileName = new SetFileNameDialog(
+                SetFileNameDialog setFileNameDialog = new SetFileNameDialog(
                                             new SetFileNameDialogViewModel(_filerModel.CurrentDir, "", true));
-                saveSetFileName.InitTitle(SetFileNameDialog.TargetType.Folder);
+                setFileNameDialog.InitTitle(SetFileNameDialog.TargetType.Folder);
                 // The callback runs after the dialog closes. The folder name is selected
                 // afterward, and focus goes back to the list for keyboard use.
-                DialogHelper.ShowDialog(saveSetFileName, _fileSaveMainWindow, async (s, e) => {
-                    if (saveSetFileName.Result)
+                DialogHelper.ShowDialog(setFileNameDialog, _fileSaveMainWindow, async (s, e) => {
+                    if (setFileNameDialog.Result)
                     {
                         APIManager.SetBusyState(true);
                         FileOperationHelper.FileOperationResult res =
                                             await FileOperationHelper.CreateDirectory(_filerModel.CurrentDir,
-                                                                                  saveSetFileName.NewFileName);
+                                                                                  setFileNameDialog.NewFileName);
                         NotifyCompleteFileOperation(res, "Folder has been created!");
-                        SetSelectedFile(saveSetFileName.NewFileName);
+                        SetSelectedFile(setFileNameDialog.NewFileName);
                     }
                     _fileListBox.Focus();
                 });
@@ -972,27 +972,27 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
                 {
                     return;
                 }
-                SetFileNameDialog saveSetFileName = new SetFileNameDialog(
+                SetFileNameDialog setFileNameDialog = new SetFileNameDialog(
                                           new SetFileNameDialogViewModel(_filerModel.CurrentDir, _fileListSelectedItem.FileName, _fileListSelectedItem.IsDirectory));
                 if (_fileListSelectedItem.IsDirectory)
                 {
-                    saveSetFileName.InitTitle(SetFileNameDialog.TargetType.Folder);
+                    setFileNameDialog.InitTitle(SetFileNameDialog.TargetType.Folder);
                 }
                 else
                 {
-                    saveSetFileName.InitTitle(SetFileNameDialog.TargetType.File);
+                    setFileNameDialog.InitTitle(SetFileNameDialog.TargetType.File);
                 }
-                DialogHelper.ShowDialog(saveSetFileName, _fileSaveMainWindow, async (s, e) => {
-                    if (saveSetFileName.Result)
+                DialogHelper.ShowDialog(setFileNameDialog, _fileSaveMainWindow, async (s, e) => {
+                    if (setFileNameDialog.Result)
                     {
                         APIManager.SetBusyState(true);
                         FileOperationHelper.FileOperationResult res =
                                             await FileOperationHelper.Rename(_fileListSelectedItem.Folder,
                                                             _fileListSelectedItem.FileName,
-                                                            saveSetFileName.NewFileName,
+                                                            setFileNameDialog.NewFileName,
                                                             _fileListSelectedItem.IsDirectory);
                         NotifyCompleteFileOperation(res, "Rename completed!");
-                        SetSelectedFile(saveSetFileName.NewFileName);
+                        SetSelectedFile(setFileNameDialog.NewFileName);
                     }
                     _fileListBox.Focus();
                 });
@@ -1051,8 +1051,8 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
                 // Only the extension is refreshed here. The name is left as it is.
                 if (_currentSaveSetupViewModel != null)
                 {
-                    string extensions = _currentSaveSetupViewModel.GetSaveFileExtension();
-                    CurrentExtension = extensions;
+                    CurrentExtension = _currentSaveSetupViewModel.GetSaveFileExtension();
+
                 }
             });
             GotFocusFileNameTextCommand = new DelegateCommand(() =>
@@ -1248,12 +1248,12 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
             {
                 if (_saveSetupViewModelDic.ContainsKey(EnumManager.FileType.FILE_LOGGING))
                 {
-                    if (_saveSetupViewModelDic[EnumManager.FileType.FILE_LOGGING] is FileSaveLoggingSetupViewModel LoggingViewModel)
+                    if (_saveSetupViewModelDic[EnumManager.FileType.FILE_LOGGING] is FileSaveLoggingSetupViewModel loggingViewModel)
                     {
                         // The stored flag and the external value are inverted: stored 1 is
                         // reported as 0, and any other stored value is reported as 1. 0 is also
                         // returned when the view model is not registered.
-                        isCsv = LoggingViewModel.IsCsv == 1 ? 0 : 1;
+                        isCsv = loggingViewModel.IsCsv == 1 ? 0 : 1;
                     }
                 }
             }
@@ -1268,11 +1268,11 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
             {
                 if (_saveSetupViewModelDic.ContainsKey(EnumManager.FileType.FILE_LOGGING))
                 {
-                    if (_saveSetupViewModelDic[EnumManager.FileType.FILE_LOGGING] is FileSaveLoggingSetupViewModel LoggingViewModel)
+                    if (_saveSetupViewModelDic[EnumManager.FileType.FILE_LOGGING] is FileSaveLoggingSetupViewModel loggingViewModel)
                     {
                         // This is the inverse of the getter: 1 stores 0, and any other value
                         // stores 1.
-                        LoggingViewModel.IsCsv = set == 1 ? 0 : 1;
+                        loggingViewModel.IsCsv = set == 1 ? 0 : 1;
                     }
                 }
             }

@@ -144,7 +144,7 @@ namespace LandaNia.Views.FileLoadDialogViews
         /// <summary>
         /// SetMeasArea.
         /// </summary>
-        /// <param name="measInfo">Measure infomation.</param>
+        /// <param name="measInfo">Measure information.</param>
         public void SetMeasArea(LandaNia.Models.MeasInfo measInfo)
         {
             (this.FileDialogViewModel as FileLoadDialogViewModel).MeasArea = measInfo;

@@ -137,7 +137,7 @@ namespace LandaNia.Views.FileOperationDialogViews
         /// <summary>
         /// SetMeasArea.
         /// </summary>
-        /// <param name="measInfo">Measure infomation.</param>
+        /// <param name="measInfo">Measure information.</param>
         public void SetMeasArea(LandaNia.Models.MeasInfo measInfo)
         {
             (this.FileDialogViewModel as FileOperationDialogViewModel).MeasArea = measInfo;

@@ -146,7 +146,7 @@ namespace LandaNia.Views.FileSaveDialogViews
         /// <summary>
         /// SetMeasArea.
         /// </summary>
-        /// <param name="measInfo">Measure infomation.</param>
+        /// <param name="measInfo">Measure information.</param>
         public void SetMeasArea(LandaNia.Models.MeasInfo measInfo)
         {
             (this.FileDialogViewModel as FileSaveDialogViewModel).MeasArea = measInfo;
