@@ -14,7 +14,7 @@ namespace LandaNia.ViewModels
 {
     /// <summary>
     /// Dialog for picking a destination folder and copying or moving SelectedItems into it;
-    /// execution is enabled only by UpdateCanExe.
+    /// execution is enabled only by UpdateCanExecute.
     /// </summary>
     public class FilePathSelectDialogViewModel : AbstractBaseDialogViewModel
     {
@@ -54,7 +54,7 @@ namespace LandaNia.ViewModels
             ThumbnailChildLongWidth = THUMBNAIL_CHILD_LONGWIDTH;
             ThumbnailChildShortWidth = THUMBNAIL_CHILD_SHORTWIDTH;
 
-            var filterTypes = new List<IDropDownButtonItem>
+            FilterTypes = new List<IDropDownButtonItem>
             {
                 new FileTypeDropDownButtonItem()
                 {
@@ -87,7 +87,7 @@ namespace LandaNia.ViewModels
                     SvgIconResource = OSAFileExtensions.GetFileTypeIconResourceWithFilter(EnumManager.FileType.FILE_ALL)
                 },
             };
-            FilterTypes = filterTypes;
+
 
             FileListSelectedCommand = new DelegateCommand
             (
@@ -162,12 +162,12 @@ namespace LandaNia.ViewModels
         #region private
         private void ExecuteWithCheckOverWrite(string confirmText, string completedText, Func<Task<bool>> executeMethod)
         {
-            MessageDialog md = new MessageDialog(){ DialogType = Control.EnumManager.MessageDialogType.OkCancel };
-            md.SetTitle("Question");
-            md.SetMainText(confirmText);
-            DialogHelper.ShowDialog(md, FilePathSelectMainWindow.GetInstance(), async (s, e) =>
+            MessageDialog confirmDialog = new MessageDialog(){ DialogType = Control.EnumManager.MessageDialogType.OkCancel };
+            confirmDialog.SetTitle("Question");
+            confirmDialog.SetMainText(confirmText);
+            DialogHelper.ShowDialog(confirmDialog, FilePathSelectMainWindow.GetInstance(), async (s, e) =>
             {
-                if (md.Result)
+                if (confirmDialog.Result)
                 {
                     //Check overwrite
                     bool overWrite = false;
@@ -219,11 +219,11 @@ namespace LandaNia.ViewModels
             List<FileItemModel> failedList = new List<FileItemModel>();
             foreach (var item in SelectedItems)
             {
-                var oriTemp = item.FullPath;
-                string tar = "";
+                var sourcePath = item.FullPath;
+                string targetPath = "";
                 // A path that cannot be combined fails that item only, like an item whose copy
                 // throws.
-                if (!FileOperationHelper.TryPathCombine(_filerModel.CurrentDir, System.IO.Path.GetFileName(item.FileName), out tar))
+                if (!FileOperationHelper.TryPathCombine(_filerModel.CurrentDir, System.IO.Path.GetFileName(item.FileName), out targetPath))
                 {
                     //PathError
                     failedList.Add(item);
@@ -237,11 +237,11 @@ namespace LandaNia.ViewModels
                         // The VisualBasic helper is used because System.IO has no recursive
                         // directory copy; the true argument overwrites existing files, which the
                         // user has already confirmed.
-                        await Task.Run(() => { Microsoft.VisualBasic.FileIO.FileSystem.CopyDirectory(oriTemp, tar, true); });
+                        await Task.Run(() => { Microsoft.VisualBasic.FileIO.FileSystem.CopyDirectory(sourcePath, targetPath, true); });
                     }
                     else
                     {
-                        await Task.Run(() => { System.IO.File.Copy(oriTemp, tar, true); });
+                        await Task.Run(() => { System.IO.File.Copy(sourcePath, targetPath, true); });
                     }
                 }
                 catch (Exception)
@@ -253,7 +253,7 @@ namespace LandaNia.ViewModels
                 progressDialog.CountUp();
             }
             progressDialog.Close();
-            // Clearing the selection makes UpdateCanExe disable execution, so the same items
+            // Clearing the selection makes UpdateCanExecute disable execution, so the same items
             // cannot be copied twice.
             SelectedItems.Clear();
             return failedList.Count == 0;
@@ -268,10 +268,10 @@ namespace LandaNia.ViewModels
             List<FileItemModel> failedList = new List<FileItemModel>();
             foreach (var item in SelectedItems)
             {
-                var oriTemp = item.FullPath;
-                string tar = "";
+                var sourcePath = item.FullPath;
+                string targetPath = "";
                 // As in ExecuteCopy, a path that cannot be combined fails that item only.
-                if (!FileOperationHelper.TryPathCombine(_filerModel.CurrentDir, System.IO.Path.GetFileName(item.FileName), out tar))
+                if (!FileOperationHelper.TryPathCombine(_filerModel.CurrentDir, System.IO.Path.GetFileName(item.FileName), out targetPath))
                 {
                     //PathCombine Error
                     failedList.Add(item);
@@ -284,11 +284,11 @@ namespace LandaNia.ViewModels
                     {
                         // MoveDirectory with overwrite merges into an existing target folder
                         // rather than failing when the name already exists.
-                        await Task.Run(() => { Microsoft.VisualBasic.FileIO.FileSystem.MoveDirectory(oriTemp, tar, true); });
+                        await Task.Run(() => { Microsoft.VisualBasic.FileIO.FileSystem.MoveDirectory(sourcePath, targetPath, true); });
                     }
                     else
                     {
-                        await Task.Run(() => { Microsoft.VisualBasic.FileIO.FileSystem.MoveFile(oriTemp, tar, true); });
+                        await Task.Run(() => { Microsoft.VisualBasic.FileIO.FileSystem.MoveFile(sourcePath, targetPath, true); });
                     }
                 }
                 catch (Exception)
@@ -304,9 +304,9 @@ namespace LandaNia.ViewModels
             return failedList.Count == 0;
         }
 
-        private void UpdateCanExe()
+        private void UpdateCanExecute()
         {
-            bool flag = false;
+            bool canExecute = false;
             if (SelectedItems != null)
             {
                 if (SelectedItems.Count != 0)
@@ -321,13 +321,13 @@ namespace LandaNia.ViewModels
                         // blocks execution; "C:\A" does not block its sibling "C:\AB".
                         if (SelectedItems.Where(w => w.IsDirectory).FirstOrDefault(s => (_filerModel.CurrentDir + System.IO.Path.DirectorySeparatorChar).StartsWith(s.FullPath + System.IO.Path.DirectorySeparatorChar)) == null)
                         {
-                            flag = true;
+                            canExecute = true;
                         }
                     }
                 }
             }
             
-            CanExecute = flag;
+            CanExecute = canExecute;
         }
         #endregion
         #endregion
@@ -339,7 +339,7 @@ namespace LandaNia.ViewModels
         {
             base.SetCurrentDirectory(path);
             // Recorded after the base call so the start folder is remembered as the source
-            // location that UpdateCanExe compares against.
+            // location that UpdateCanExecute compares against.
             _startUpDir = path;
         }
 
@@ -351,14 +351,14 @@ namespace LandaNia.ViewModels
             SelectedFilter = FilterTypes.LastOrDefault();
             // Re-evaluated here because SelectedItems and the start folder are normally set before
             // the dialog is shown.
-            UpdateCanExe();
+            UpdateCanExecute();
         }
 
         protected override void FileListChangedEventHandler(object sender, EventArgs e)
         {
             base.FileListChangedEventHandler(sender, e);
-            // Navigation changes CurrentDir, which both conditions in UpdateCanExe depend on.
-            UpdateCanExe();
+            // Navigation changes CurrentDir, which both conditions in UpdateCanExecute depend on.
+            UpdateCanExecute();
         }
 
         protected override void NotifyCompleteFileOperation(FileOperationHelper.FileOperationResult result, string message)
@@ -366,7 +366,7 @@ namespace LandaNia.ViewModels
             base.NotifyCompleteFileOperation(result, message);
             // File operations change both the listing and SelectedItems, so the execute state is
             // recalculated after each one.
-            UpdateCanExe();
+            UpdateCanExecute();
         }
         #endregion
     }

@@ -20,16 +20,17 @@ namespace LandaNia.Views
         }
 
         /// <summary>
-        /// Forwards the execute button to the single main window instance, which raises its Excute
+        /// Forwards the execute button to the single main window instance, which raises its Execute
         /// event to whoever subscribed.
         /// </summary>
         private void BtnExc_Click(object sender, RoutedEventArgs e)
         {
-            var model = FilePathSelectMainWindow.GetInstance();
-            if (model != null)
+            var mainWindow = FilePathSelectMainWindow.GetInstance();
+            if (mainWindow != null)
             {
-                model.ToExcute();
+                mainWindow.ToExecute();
             }
+
         }
 
         /// <summary>

@@ -86,11 +86,11 @@ namespace LandaNia.Views
         }
 
         /// <summary>
-        /// ToExcute.
+        /// ToExecute.
         /// </summary>
-        public void ToExcute()
+        public void ToExecute()
         {
-            this.Excute?.Invoke(this, new EventArgs());
+            this.Execute?.Invoke(this, new EventArgs());
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace LandaNia.Views
         /// <summary>
         /// event handler.
         /// </summary>
-        public event EventHandler<EventArgs> Excute;
+        public event EventHandler<EventArgs> Execute;
         private string _version;
         private CommonTooltip _toolTip;
         private EventHandler<EventArgs> _closeEventHandler;
@@ -138,11 +138,8 @@ namespace LandaNia.Views
         /// </summary>
         private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
-            const int WM_KEYDOWN = 0x0100;
-            const int WM_CHAR = 0x0102;
-
-            if (msg == WM_KEYDOWN
-                || msg == WM_CHAR)
+            if (msg == Core.Constants.ConstApi.WM_KEYDOWN
+                || msg == Core.Constants.ConstApi.WM_CHAR)
             {
                 this.Activate();
             }
@@ -235,11 +232,9 @@ namespace LandaNia.Views
                 this.Owner.IsHitTestVisible = true;
             }
             this.TryHideWindow();
-
-            int msMessage = 0;
             // Notifies the host window given to SetWindowHandle. Until that call the handle is
             // IntPtr.Zero.
-            WinApiHelper.SendMessage(this._handle, 0x8006, 5, msMessage);
+            WinApiHelper.SendMessage(this._handle, 0x8006, 5, 0);
         }
 
         /// <summary>

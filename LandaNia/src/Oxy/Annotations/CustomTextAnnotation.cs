@@ -375,8 +375,8 @@ namespace LandaNia.Oxy.Annotations
         /// <param name="osaColorKey">表示色設定キー</param>
         public static void SetTextColor(CustomTextAnnotation customTextAnnotation, OsaColorKey osaColorKey)
         {
-            var tmode = ThemeManager.GetTheme();
-            var color = GetOsaColor(GetThemeKey(osaColorKey, tmode));
+            var theme = ThemeManager.GetTheme();
+            var color = GetOsaColor(GetThemeKey(osaColorKey, theme));
 
             // The theme colour's alpha is dropped; transparency is applied only through Opacity in
             // Render.

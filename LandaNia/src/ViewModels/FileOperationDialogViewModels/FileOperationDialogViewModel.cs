@@ -51,7 +51,7 @@ namespace LandaNia.ViewModels.FileOperationDialogViewModels
             ThumbnailChildLongWidth = THUMBNAIL_CHILD_LONGWIDTH;
             ThumbnailChildShortWidth = THUMBNAIL_CHILD_SHORTWIDTH;
 
-            List<IDropDownButtonItem> filterTypes = new List<IDropDownButtonItem>
+            FilterTypes = new List<IDropDownButtonItem>
             {
                 new FileTypeDropDownButtonItem(){ Type = EnumManager.FileType.FILE_TRACE,      SvgIconResource = OSAFileExtensions.GetFileTypeIconResourceWithFilter(EnumManager.FileType.FILE_TRACE)},
                 new FileTypeDropDownButtonItem(){ Type = EnumManager.FileType.FILE_TRACE_ALL,  SvgIconResource = OSAFileExtensions.GetFileTypeIconResourceWithFilter(EnumManager.FileType.FILE_TRACE_ALL)},
@@ -60,7 +60,7 @@ namespace LandaNia.ViewModels.FileOperationDialogViewModels
                 new FileTypeDropDownButtonItem(){ Type = EnumManager.FileType.FILE_DATA,       SvgIconResource = OSAFileExtensions.GetFileTypeIconResourceWithFilter(EnumManager.FileType.FILE_DATA)},
                 new FileTypeDropDownButtonItem(){ Type = EnumManager.FileType.FILE_ALL,        SvgIconResource = OSAFileExtensions.GetFileTypeIconResourceWithFilter(EnumManager.FileType.FILE_ALL)},
             };
-            FilterTypes = filterTypes;
+
             // The last filter, FILE_ALL, is the default, so every file is listed at first.
             SelectedFilter = FilterTypes.LastOrDefault();
 
@@ -304,10 +304,10 @@ namespace LandaNia.ViewModels.FileOperationDialogViewModels
             // Setting the selection to null and raising the change before restoring the same item
             // makes bound views see a real change, so the selected-item count and any view bound
             // to the selection refresh even though the item is unchanged.
-            FileItemModel tmpItem = FileListSelectedItem;
+            FileItemModel selectedItem = FileListSelectedItem;
             FileListSelectedItem = null;
             RaisePropertyChanged(nameof(FileListSelectedItem));
-            FileListSelectedItem = tmpItem;
+            FileListSelectedItem = selectedItem;
             RaisePropertyChanged(nameof(FileListSelectedItem));
         }
     }

@@ -135,11 +135,9 @@ namespace LandaNia.Views.FileSaveDialogViews
             {
                 this.FileDialogViewModel.HideDialog();
                 this.TryHideWindow();
-
-                int msMessage = 0;
                 // Notifies the host window given to SetWindowHandle. Until that call the handle is
                 // IntPtr.Zero.
-                WinApiHelper.SendMessage(this._handle, 0x8006, 5, msMessage);
+                WinApiHelper.SendMessage(this._handle, 0x8006, 5, 0);
             }
         }
 
@@ -229,11 +227,8 @@ namespace LandaNia.Views.FileSaveDialogViews
         /// </summary>
         private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
-            const int WM_KEYDOWN = 0x0100;
-            const int WM_CHAR = 0x0102;
-
-            if (msg == WM_KEYDOWN
-                || msg == WM_CHAR)
+            if (msg == Core.Constants.ConstApi.WM_KEYDOWN
+                || msg == Core.Constants.ConstApi.WM_CHAR)
             {
                 this.Activate();
             }
