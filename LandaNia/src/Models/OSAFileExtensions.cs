@@ -21,12 +21,12 @@ namespace LandaNia.Models
             {
                 return new List<string>();
             }
-            var savefileExtensions = fileExtensionTable.SaveFileExtensions;
-            if (!savefileExtensions.ContainsKey(modelType))
+            var saveFileExtensions = fileExtensionTable.SaveFileExtensions;
+            if (!saveFileExtensions.ContainsKey(modelType))
             {
                 return new List<string>();
             }
-            return savefileExtensions[modelType];
+            return saveFileExtensions[modelType];
         }
         public static string GetSaveFileFirstString(this EnumManager.FileType fileType)
         {

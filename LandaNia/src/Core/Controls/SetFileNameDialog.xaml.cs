@@ -42,7 +42,7 @@ namespace LandaNia.Core.Controls
                 // ".csv" gives "Data.csv", and "Data" with "<DIR>" gives "Data".
                 var ext = this._vm.Ext;
 
-                if(ext == "<DIR>")
+                if(ext == SetFileNameDialogViewModel.DIR_EXTENSION)
                 {
                     ext = "";
                 }
@@ -107,8 +107,8 @@ namespace LandaNia.Core.Controls
                 if (attr.AttributeType == typeof(TargetTitleAttribute))
                 {
                     
-                    var myArr = attr.ConstructorArguments?.ToList()?.FirstOrDefault().Value;
-                    title = myArr as string;
+                    title = attr.ConstructorArguments?.ToList()?.FirstOrDefault().Value as string;
+
                     break;
                 }
             }

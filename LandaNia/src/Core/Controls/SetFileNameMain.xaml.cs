@@ -52,13 +52,12 @@ namespace LandaNia.Core.Controls
         private void ShowSoftwareKeyboard()
         {
             var win = Window.GetWindow(this);
-            var inputText = this.txt.Text;
             // The keyboard starts from the current text, the same maximum length and the read-only
             // extension.
             var keyboard = new SoftwareKeyboardMainWindow();
 
             keyboard.InitTheme(APIManager.Theme);
-            keyboard.InitText(inputText);
+            keyboard.InitText(this.txt.Text);
             keyboard.InitMaxLength(this.VM.MaxLength);
             keyboard.InitExtension(this.txtExt.Text);
 
@@ -72,7 +71,6 @@ namespace LandaNia.Core.Controls
                 true,
                 () =>
                 {
-                    var parentWindow = Window.GetWindow(this);
 
                     // Only confirmed input replaces the text. The binding pushes it to
                     // InputString, and the caret moves to the end.

@@ -8,7 +8,7 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
     namespace FileSaveViewModels
     {
         // プログラム情報クラス
-        public class programList : BindableBase
+        public class ProgramListItem : BindableBase
         {
             /// <summary>
             /// These fields are public and bypass change notification when written directly; use
@@ -52,7 +52,7 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
                 set { SetProperty(ref _selectedSaveProgramIndex, value); }
             }
             // プログラム情報
-            public List<programList> ProgramList { get; set; } = new List<programList>();
+            public List<ProgramListItem> ProgramList { get; set; } = new List<ProgramListItem>();
 //-------------------------------------------------------------------------------------------------------------------
             /// <summary>
             /// コンストラクタ
@@ -63,7 +63,7 @@ namespace LandaNia.ViewModels.FileSaveDialogViewModels
                 // numbered no.
                 for(int i=1; i<65; ++i)
                 {
-                    ProgramList.Add(new programList { Us = "", No = i.ToString("00"), Name = "" });
+                    ProgramList.Add(new ProgramListItem { Us = "", No = i.ToString("00"), Name = "" });
                 }
             }
 //-------------------------------------------------------------------------------------------------------------------

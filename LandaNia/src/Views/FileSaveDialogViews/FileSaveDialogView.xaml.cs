@@ -48,13 +48,11 @@ namespace LandaNia.Views.FileSaveDialogViews
         /// </summary>
         private void ShowSoftwareKeyboard()
         {
-            FileSaveMainWindow owner = this._mainWindow;
-            string text = this.txtFileName.Text;
 
             SoftwareKeyboardMainWindow keyboard = new SoftwareKeyboardMainWindow();
             keyboard.InitTheme(APIManager.Theme);
             keyboard.InitMaxLength(KEYBOARD_MAXLENGTH);
-            keyboard.InitText(text);
+            keyboard.InitText(this.txtFileName.Text);
 
             // The extension is passed only when a save setup view model exists. Otherwise the
             // keyboard gets none.
@@ -75,7 +73,7 @@ namespace LandaNia.Views.FileSaveDialogViews
                 keyboard.InitTheme(APIManager.Theme);
             }
 
-            keyboard.ShowSoftwareKeyboard(owner, true, () =>
+            keyboard.ShowSoftwareKeyboard(this._mainWindow, true, () =>
             {
                 // The file name changes only when the keyboard returns a true Result. The caret
                 // then moves to the end of the new text.

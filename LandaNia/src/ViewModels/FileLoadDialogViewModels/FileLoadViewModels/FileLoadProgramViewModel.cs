@@ -8,7 +8,7 @@ namespace LandaNia.ViewModels.FileLoadDialogViewModels.FileLoadViewModels
     /// <summary>
     /// ロードダイアログのレベルデータ管理クラス
     /// </summary>
-    public class progLoadList : BindableBase
+    public class ProgLoadListItem : BindableBase
     {
         /// <summary>
         /// レベルデータの状態（保持・未保持）
@@ -77,7 +77,7 @@ namespace LandaNia.ViewModels.FileLoadDialogViewModels.FileLoadViewModels
         /// <summary>
         /// レベルデータのリスト
         /// </summary>
-        public List<progLoadList> ProgLoadList { get; set; } = new List<progLoadList>();
+        public List<ProgLoadListItem> ProgLoadList { get; set; } = new List<ProgLoadListItem>();
 
         /// <summary>
         /// コンストラクタ
@@ -88,7 +88,7 @@ namespace LandaNia.ViewModels.FileLoadDialogViewModels.FileLoadViewModels
             // rows, so the count never changes after construction.
             for (int i = 1; i <= 64; i++)
             {
-                ProgLoadList.Add(new progLoadList()
+                ProgLoadList.Add(new ProgLoadListItem()
                 {
                     Us = "",
                     No = i.ToString("00"),
