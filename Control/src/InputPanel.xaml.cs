@@ -269,8 +269,8 @@ namespace Control.Controls
                 }
             }
 
-            double tmpValue;
-            if( !double.TryParse( ( (Button)sender ).Content.ToString(), out tmpValue ) ) {
+            double digitValue;
+            if( !double.TryParse( ( (Button)sender ).Content.ToString(), out digitValue ) ) {
                 return;
             }
 
@@ -278,16 +278,16 @@ namespace Control.Controls
                 // Only the exact text "0" is replaced. "0." and "-" also count as zero but keep
                 // their text, so "0." then 5 gives "0.5", while "0" then 5 gives "5", not "05".
                 if( Input == "0" ) {
-                    if( tmpValue == 0 ) {
+                    if( digitValue == 0 ) {
                         return;
                     } else {
-                        Input = tmpValue.ToString();
+                        Input = digitValue.ToString();
                         return;
                     }
                 }
             }
 
-            Input += tmpValue;
+            Input += digitValue;
         }
 
         /// <summary>

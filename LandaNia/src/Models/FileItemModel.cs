@@ -433,20 +433,20 @@ namespace LandaNia.Models
                 AxislineStyle = LineStyle.None,
                 LabelFormatter = (d) => string.Empty
             };
-            var lineSer = new LineSeries()
+            var lineSeries = new LineSeries()
             {
                 ItemsSource = this._thumbnailTraceData,
                 FontSize = 0
             };
             if (Control.ThemeManager.GetTheme() == Control.EnumManager.Themes.THEMES_WHITE)
             {
-                lineSer.Color = OxyColors.White;
+                lineSeries.Color = OxyColors.White;
             }
             else
             {
-                lineSer.Color = OxyColor.FromRgb(0, 255, 255);
+                lineSeries.Color = OxyColor.FromRgb(0, 255, 255);
             }
-            plot.Series.Add(lineSer);
+            plot.Series.Add(lineSeries);
             plot.Axes.Add(horzAxis);
             plot.Axes.Add(verAxis);
             return plot;
